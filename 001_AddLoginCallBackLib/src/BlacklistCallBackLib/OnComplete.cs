@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+
+namespace BlacklistCallBackLib
+{
+	public class OnComplete
+	{
+		OnSuccess	onSuccess;
+		OnError		onError;
+
+		public OnComplete() {}
+
+		public
+		void
+		SetSuccessCallBack(OnSuccess del)
+		{	onSuccess = del;
+		}
+
+		public
+		void
+		SetErrorCallBack(OnError del)
+		{	onError = del;
+		}
+		/////////////////////////////////////////////////////////
+		public
+		void
+		GetonSuccess(string utf8string)
+		{	string key = IxdalorDispatcher.UTF8ToUnicode(utf8string);
+			int postCount = key.IndexOf("{start::");
+			// Ids lie between a 2-character prefix and the 2 characters before "{start::". That
+			// span is split on commas, keeping empty fields.
+			string id = key.Substring(2, postCount - 2 - 2);
+
+			List<string> idlst  = new List<string>();
+			string[] results = id.Split(',');
+			foreach(string r in results)
+			{	idlst.Add(r);
+			}
+
+			IxdalorResult resDt = new IxdalorResult();
+			// Each field is "{name::N}". The 8-character tag is skipped and digits are read up to
+			// '}', with an empty value meaning 0. "{count::20}" gives count 20.
+			postCount += 8;
+
+			int  start = postCount;
+			for( ; postCount < key.Length; postCount++ )
+			{	if ( key[postCount] == '}')
+				{	if(start == postCount)
+						resDt.setStart(0);
+					else
+						resDt.setStart(int.Parse( key.Substring(start, postCount - start) ));
+					break;
+				}
+
+			}
+
+			postCount = key.IndexOf("{count::") + 8;
+
+			start = postCount;
+			for( ; postCount < key.Length; postCount++ )
+			{	if ( key[postCount] == '}')
+				{	if(start == postCount)
+						resDt.setCount(0);
+					else
+						resDt.setCount(int.Parse( key.Substring(start, postCount - start) ));
+					break;
+				}
+			}
+
+			postCount = key.IndexOf("{total::") + 8;
+
+			start = postCount;
+			for( ; postCount < key.Length; postCount++ )
+			{	if ( key[postCount] == '}')
+				{	if(start == postCount)
+						resDt.setTotal(0);
+					else
+						resDt.setTotal(int.Parse( key.Substring(start, postCount - start) ));
+					break;
+				}
+			}
+			onSuccess(idlst, resDt);
+		}
+
+		public
+		void
+		GetonError(string key)
+		{	IxdalorError err = LitJson.JsonMapper.ToObject<IxdalorError>(key);
+			onError(err);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using System.Diagnostics;
+using UnityEngine;
+using Debug=UnityEngine.Debug;
+
+public class Level83 : MonoBehaviour {
+    
+    public void OnLevelLoad () {}
+    
+    public void OnLevelStart () {}
+    
+    public void OnLevelFailed () {}
+    
+    public void OnLevelComplete () {}
+}
