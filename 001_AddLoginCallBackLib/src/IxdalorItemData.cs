@@ -10,9 +10,9 @@ public struct IxdalorItemData
     private string  description_;
     private string  imageUrl_;
     
-    public string   id          { get { return id_; } }
-    public string   name        { get { return name_; } }
-    public int      price       { get { return price_; } }
-    public string   description { get { return description_; } }
-    public string   imageUrl    { get { return imageUrl_; } }
+    public string   id          { get { return id_; } set { id_ = value; } }
+    public string   name        { get { return name_; } set { name_ = value; } }
+    public int      price       { get { return price_; } set { price_ = value; } }
+    public string   description { get { return description_; } set { description_ = value; } }
+    public string   imageUrl    { get { return imageUrl_; } set { imageUrl_ = value; } }
 }

@@ -9,7 +9,7 @@ public struct IxdalorTransaction
     private string                          published_;
     private string                          updated_;
     
-    public string                           id      { get { return id_; } }
+    public string                           id      { get { return id_; } set { id_ = value; } }
     
     /// <summary>
     /// Write-only; used for the placeholder built on a serialize error. Only id can be read back.

@@ -17,5 +17,5 @@ public class IxdalorUser
     /// <summary>
     /// Only nickname is exposed. Age arrives unquoted because the user callback strips the quotes.
     /// </summary>
-    public string      nickname    { get { return nickname_; } }
+    public string      nickname    { get { return nickname_; } set { nickname_ = value; } }
 }

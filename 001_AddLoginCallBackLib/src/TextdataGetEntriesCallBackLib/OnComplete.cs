@@ -49,7 +49,7 @@ namespace TextdataGetEntriesCallBackLib
                 if (start < 0)
                     break;
 
-                unicorndsttext = unicorndsttext.Remove(start, 7 + start);
+                unicorndsttext = unicorndsttext.Remove(0, 7 + start);
                 end = unicorndsttext.IndexOf("entry::");
 
                 // No further tag means the rest of the text is the last entry.

@@ -1,0 +1,115 @@
+// Stand-in for UnityEngine's built-in components (Camera, Renderer, LineRenderer, Collider, CharacterController,
+// ParticleEmitter, Animation, AudioSource, AudioListener): they keep their state; nothing is rendered, heard or simulated.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class Camera : Behaviour
+	{
+		/// <summary>The enabled camera tagged "MainCamera".</summary>
+		public static Camera main
+		{
+			get
+			{
+				return Engine.Objects.Where(g => g.active && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>())
+					.FirstOrDefault(c => c != null && c.enabled);
+			}
+		}
+		public static Camera mainCamera { get { return main; } }
+		public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+	}
+
+	public class Renderer : Component
+	{
+		Material instance;
+		public bool enabled { get; set; } = true;
+		public Material sharedMaterial { get; set; }
+		/// <summary>The renderer's own copy of its shared material, named "&lt;name&gt; (Instance)".</summary>
+		public Material material
+		{
+			get
+			{
+				if (instance == null && sharedMaterial != null)
+					instance = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
+				return instance;
+			}
+			set { instance = value; }
+		}
+	}
+
+	public sealed class LineRenderer : Renderer
+	{
+		readonly List<Vector3> points = new List<Vector3>();
+		public float startWidth, endWidth;
+		public int positionCount { get { return points.Count; } }
+		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetVertexCount(int count)
+		{
+			while (points.Count < count) points.Add(Vector3.zero);
+			if (points.Count > count) points.RemoveRange(count, points.Count - count);
+		}
+		public void SetPosition(int index, Vector3 position) { points[index] = position; }
+		public Vector3 GetPosition(int index) { return points[index]; }
+	}
+
+	public class Collider : Component
+	{
+		public bool isTrigger;
+		public Vector3 size = Vector3.one;
+		public virtual Bounds bounds { get { return new Bounds(transform.position, size); } }
+	}
+
+	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+	public sealed class CharacterController : Collider
+	{
+		public float radius = 0.5f, height = 2f;
+		public override Bounds bounds { get { return new Bounds(transform.position, new Vector3(radius * 2f, height, radius * 2f)); } }
+		/// <summary>No physics: the controller moves the whole way.</summary>
+		public CollisionFlags Move(Vector3 motion)
+		{
+			transform.position = transform.position + motion;
+			return CollisionFlags.None;
+		}
+	}
+
+	public sealed class ParticleEmitter : Component
+	{
+		public bool emit { get; set; }
+	}
+
+	public sealed class Animation : Behaviour
+	{
+		readonly HashSet<string> playing = new HashSet<string>();
+		public bool Play(string animation) { playing.Add(animation); return true; }
+		public bool IsPlaying(string name) { return playing.Contains(name); }
+	}
+
+	public sealed class AudioClip : Object { }
+
+	public sealed class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public bool loop { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool isPlaying { get; private set; }
+		public void Play()
+		{
+			isPlaying = true;
+			Engine.Sounds.Add(clip != null ? clip.name : "");
+		}
+		public void Stop() { isPlaying = false; }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+		{
+			Engine.Sounds.Add(clip != null ? clip.name : "");
+		}
+	}
+
+	public sealed class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+	}
+}

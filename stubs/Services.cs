@@ -1,0 +1,161 @@
+// Stand-in for UnityEngine's static services (Time, Screen, Input, Application, Debug, Physics, GUI, iPhoneUtils,
+// AndroidJavaObject), the yield instructions, WWW, enums and attributes. The host (player/ or a test) sets input,
+// screen and platform answers through Engine; platform calls are logged; there is no physics, so casts hit nothing.
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float time { get { return (float)Engine.time; } }
+		/// <summary>Scaled; inside FixedUpdate the scaled fixed step.</summary>
+		public static float deltaTime { get { return Engine.deltaTime; } }
+		public static float fixedDeltaTime { get { return Engine.FrameStep; } }
+		public static float timeScale { get { return (float)Engine.timeScale; } set { Engine.timeScale = value < 0 ? 0 : value; } }
+		public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
+		public static int frameCount { get { return Engine.frameCount; } }
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return Engine.screenWidth; } }
+		public static int height { get { return Engine.screenHeight; } }
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static void SetResolution(int width, int height, bool fullscreen) { Engine.SetScreen(width, height); }
+	}
+
+	public static class Input
+	{
+		public static Vector3 mousePosition { get { return Engine.mousePosition; } }
+		public static int touchCount { get { return Engine.mouseHeld ? 1 : 0; } }
+		public static DeviceOrientation deviceOrientation { get { return Engine.DeviceOrientation; } }
+		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Mouse0 ? Engine.mouseHeld && !Engine.mouseHeldLastFrame : Engine.keysDown.Contains(key); }
+		public static bool GetKey(KeyCode key) { return key == KeyCode.Mouse0 ? Engine.mouseHeld : Engine.keysDown.Contains(key); }
+		public static bool GetMouseButton(int button) { return button == 0 && Engine.mouseHeld; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && Engine.mouseHeld && !Engine.mouseHeldLastFrame; }
+	}
+
+	public static class Application
+	{
+		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
+		public static string loadedLevelName { get { return Engine.loadedLevel; } }
+		public static void OpenURL(string url) { Engine.Log("OpenURL: " + url); }
+		public static void Quit() { Engine.Log("Application.Quit"); Engine.QuitRequested = true; }
+		public static NetworkReachability internetReachability { get { return Engine.InternetReachability; } }
+		public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
+	}
+
+	public sealed class Debug
+	{
+		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogError(object message) { Log(message); }
+	}
+
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
+	}
+
+	/// <summary>Immediate-mode GUI: nothing is drawn and no button is ever pressed.</summary>
+	public static class GUI
+	{
+		public static bool Button(Rect position, string text) { return false; }
+		public static string TextArea(Rect position, string text) { return text; }
+		public static string TextField(Rect position, string text) { return text; }
+		public static void Label(Rect position, string text) { }
+	}
+
+	public static class iPhoneUtils
+	{
+		public static void PlayMovie(string path, Color bgColor, iPhoneMovieControlMode controlMode, iPhoneMovieScalingMode scalingMode)
+		{
+			Engine.Log("PlayMovie: " + path);
+		}
+	}
+
+	/// <summary>A Java object of the Android player: calls go to the handler the host registers.</summary>
+	public class AndroidJavaObject
+	{
+		protected readonly string className;
+		public AndroidJavaObject(string className) { this.className = className; }
+		public void Call(string methodName, params object[] args)
+		{
+			if (Engine.JavaCallHandler != null) Engine.JavaCallHandler(methodName, args);
+			else Engine.Log("AndroidJavaObject " + className + "." + methodName + ": no Java side");
+		}
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			if (typeof(FieldType) == typeof(AndroidJavaObject)) return (FieldType)(object)new AndroidJavaObject(className + "." + fieldName);
+			return default(FieldType);
+		}
+	}
+	public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
+
+	#region Yield instructions
+	public class YieldInstruction { }
+	public sealed class Coroutine : YieldInstruction { internal bool done; }
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		internal double until;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	/// <summary>A download: fails at once while the host says the network is not reachable.</summary>
+	public sealed class WWW
+	{
+		readonly Task<byte[]> download;
+		string failure;
+		public WWW(string url)
+		{
+			if (Application.internetReachability == NetworkReachability.NotReachable) failure = "Could not resolve host: no network";
+			else download = new HttpClient().GetByteArrayAsync(url);
+		}
+		public bool isDone { get { return download == null || download.IsCompleted; } }
+		public string error { get { return failure ?? (download != null && download.IsFaulted ? download.Exception.GetBaseException().Message : null); } }
+		public string text { get { return error == null && download != null && isDone ? System.Text.Encoding.UTF8.GetString(download.Result) : ""; } }
+		public Texture2D texture
+		{
+			get
+			{
+				byte[] b = error == null && download != null && isDone ? download.Result : new byte[0];
+				// a PNG header gives the size; other data makes an empty texture
+				bool png = b.Length > 24 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
+				return new Texture2D(png ? b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19] : 0, png ? b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23] : 0);
+			}
+		}
+	}
+	#endregion
+
+	#region Enums and attributes
+	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4 }
+	public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Menu = 319, Mouse0 = 323
+	}
+	public enum iPhoneMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
+	public enum iPhoneMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+
+	public sealed class HideInInspector : Attribute { }
+	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public readonly Type requiredComponent;
+		public RequireComponent(Type requiredComponent) { this.requiredComponent = requiredComponent; }
+	}
+	#endregion
+}
