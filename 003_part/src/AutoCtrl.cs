@@ -100,7 +100,7 @@ public class AutoCtrl : MonoBehaviour
 				
 				Debug.Log("Success");
 				
-				CustomizationMenu.UpdateCurrencyCounter();
+				if (CritterEscape.CurrentMenu == "CustomizationMenu") CustomizationMenu.UpdateCurrencyCounter();
 				su.st.Text = CritterEscape.PlayerPowerUps.ToString();
 		}
 

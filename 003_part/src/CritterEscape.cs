@@ -1765,6 +1765,7 @@ public partial class CritterEscape : MonoBehaviour
 			LastTheme = null;
 			Time.timeScale = 1;
 			ResetLevelStats();
+			DefaultMenu = "StartMenu";
 			Application.LoadLevel("MainMenu");
 		}
 	
@@ -1814,7 +1815,6 @@ public partial class CritterEscape : MonoBehaviour
 				if(CurrentChapter == 0)
 				{
 					MotionComicId = 4;
-					LevelNeedsTransition = false;
 					Application.LoadLevel("TransitionScene");
 				}
 				else if(CurrentChapter == 4)
@@ -1896,7 +1896,7 @@ public partial class CritterEscape : MonoBehaviour
 					CurrentChapter++;
 					// CurrentLevel is set to the first level of the new chapter, for chapter
 					// select to use.
-					CurrentLevel = 1 + (CurrentChapter * 36);
+					CurrentLevel = 1 + ((CurrentChapter - 1) * 36);
 					ReturnToChapterSelect();
 				}
 			}
@@ -2153,9 +2153,9 @@ public partial class CritterEscape : MonoBehaviour
 				
 				// Determine if Achievement Count Warrants BonusLevels
 				int nextGHPort = 0;
-				// Finds the first locked bonus level among 109 to 119; when all are unlocked
+				// Finds the first locked bonus level among 109 to 120; when all are unlocked
 				// nextGHPort stays 0.
-				for(int i = 1; i < 12; i++)
+				for(int i = 1; i <= 12; i++)
 				{
 					if(LevelData["L" + (i + 108)]["L"] == 0)
 					{

@@ -791,7 +791,7 @@ public class CustomizationMenu : MonoBehaviour
 				// the carousel.
 				if(CustomizationMenu.HoldCounter > 0.05f){
 					float screenWidth = Screen.width * CustomizationMenu.dMod;
-					float distance = CustomizationMenu.mouseHold.x - aMouseX;
+					float distance = mouseHold.x - aMouseX;
 					
 					CustomizationMenu.TouchX -= distance;
 					// Dragging may overshoot the first card by 0.48 page and the card at index
@@ -821,7 +821,7 @@ public class CustomizationMenu : MonoBehaviour
 		
 		//On mouse down
 		if (mouseDownLastFrame == false && mouseDownThisFrame == true) {
-			CustomizationMenu.mouseHold = new Vector2(aMouseX, aMouseY);
+			mouseHold = new Vector2(aMouseX, aMouseY);
 		    mouseDown = new Vector2(aMouseX, aMouseY);
 		}
 		
@@ -969,9 +969,9 @@ public class CustomizationMenu : MonoBehaviour
 			yield return null;	
 		}
 		
-		// Requires strictly more currency than the price: with exactly 50 and a 50 price the
-		// player is sent to the store. The price is taken from PlayerPowerUpsPurchased.
-		if (CritterEscape.PlayerPowerUps > int.Parse(GetPriceForListing(id))){
+		// A balance of at least the price buys the hat: with exactly 50 and a 50 price it is
+		// bought. The price is taken from PlayerPowerUpsPurchased.
+		if (CritterEscape.PlayerPowerUps >= int.Parse(GetPriceForListing(id))){
 			
 			Debug.Log("Purchase for item in android");
 			CritterEscape.PlayerPowerUpsPurchased -= int.Parse(GetPriceForListing(id));
@@ -988,7 +988,7 @@ public class CustomizationMenu : MonoBehaviour
 			
 			CritterEscape.DisplayMenu("PauseMenu");
 		}else{
-			
+			ActiveDialogue = false;
 			isTapped = false;
 			GameObject.Find("StoreCam").GetComponent<AutoCtrl>().ToStore();
 		}

@@ -68,14 +68,13 @@ public class Encryptor
                 using (CryptoStream decStream = new CryptoStream(ms, CryptoProvider.CreateDecryptor(),
                                                                  CryptoStreamMode.Read))
                 {
-                    // Ciphertext length is an upper bound for the plaintext, since PKCS7 only adds
-                    // bytes; the spare tail stays zero.
-                    byte[] source = new byte[ms.Length];
+                    // One Read may give only part of the plaintext, so the stream is read to its end.
+                    MemoryStream source = new MemoryStream();
 
-                    decStream.Read(source, 0, decryptThis.Length);
+                    decStream.CopyTo(source);
                     decStream.Flush();
 
-                    return Serializer<TSource>.Deserialize(source);
+                    return Serializer<TSource>.Deserialize(source.ToArray());
                 }
             }
         }

@@ -16,6 +16,12 @@ public class FinishPadTrigger : MonoBehaviour
                 CritterEscape.LoadCutScene("CritterEscape_Outro_"+CritterEscape.CurrentLanguage+".mp4");
                 return;
             }
+            // The training chapter moves on through its own stages.
+            if(CritterEscape.CurrentChapter == 0)
+            {
+                CritterEscape.PrologueLevelCompleted();
+                return;
+            }
             CritterEscape.LevelCompleted();
         }
     }

@@ -5,18 +5,18 @@ using Debug=UnityEngine.Debug;
 public class Level99 : MonoBehaviour {
     
     public void OnLevelLoad () {
-        print ("Level117 Loaded");
+        print ("Level99 Loaded");
     }
     
     public void OnLevelStart () {
-        print ("Level117 Started");
+        print ("Level99 Started");
     }
     
     public void OnLevelFailed () {
-        print ("Level117 Failed");
+        print ("Level99 Failed");
     }
     
     public void OnLevelComplete () {
-        print ("Level117 Completed");
+        print ("Level99 Completed");
     }
 }

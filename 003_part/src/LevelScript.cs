@@ -114,7 +114,7 @@ public class LevelScript : MonoBehaviour {
   
 		if(CritterEscape.Alarmed) {
 			CritterEscape.Alarmed = false;	
-			StopCoroutine("AlarmRoutine");
+			CritterEscape.Game.StopCoroutine("PermalarmSequence");
 		}
 		
 		PauseMenu.ResetPurchases();
@@ -191,11 +191,13 @@ public class LevelScript : MonoBehaviour {
         CritterEscape.Game.ActiveTheme.volume = 0;
 		
 		CritterEscape.TrackEvent("Levels Failed", true);
-		// Counts only consecutive failures on the same level; LastLevelPlayed is updated when the
-		// level unloads.
-		if(CritterEscape.LastLevelPlayed == CritterEscape.CurrentLevel)
+		// Counts only consecutive failures on the same level; a failure on another level starts
+		// the count again.
+		if(CritterEscape.LastLevelPlayed != CritterEscape.CurrentLevel)
 		{
-			CritterEscape.LevelFailCount++;
+			CritterEscape.LevelFailCount = 0;
 		}
+		CritterEscape.LevelFailCount++;
+		CritterEscape.LastLevelPlayed = CritterEscape.CurrentLevel;
 	}
 }

@@ -112,7 +112,7 @@ public class StartMenuController : MonoBehaviour {
 			// Configuration Data
 			CritterEscape.CurrentLanguage = DefaultLanguage;
 			CritterEscape.ProductionAPI = ProductionAPI;
-			CritterEscape.DefaultMenu = "LoadingScreen_TorlaNex";
+			CritterEscape.DefaultMenu = "LoadingScreen_Zalrizo";
 			
 			// Keeps the global object across scene loads.
 			DontDestroyOnLoad (go);

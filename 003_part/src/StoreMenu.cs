@@ -634,6 +634,7 @@ public class StoreMenu: MonoBehaviour
 		}
 		
 		LoadingBG.Alpha = 0;
+		ShowingErrorPanel = false;
 		
 		IsMakingPurchase = false;
 		CannotSkipDialogue = false;
