@@ -1,4 +1,4 @@
-// The GUI helpers (issue 6): the sprite camera, the tweens on the pump, sprite particles, bitmap text, the camera
+// The GUI helpers: the sprite camera, the tweens on the pump, sprite particles, bitmap text, the camera
 // matrix blend, the texture scroller and the two EZ GUI buttons, each run through the engine's frame loop.
 using System.Linq;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 public static class GUIAtlas {
-	#region Existing regions (GUI core helper)
+	#region Regions of the existing screens
 	/// <summary>
 	/// Atlas pixels times AspectMod give screen pixels; (1, 1) on a 960x640 screen.
 	/// </summary>
@@ -204,7 +204,7 @@ public static class GUIAtlas {
 	public static Rect TitleAtlas_TEXT_WhiteStrokedLoading = new Rect(200, 360, 300, 80);
 	public static Rect TitleAtlas_TEXT_Whoops = new Rect(500, 360, 250, 80);
 	#endregion
-  #region Start-menu side screens (menus A helper: LoadingScreen_SelrolinStudios, SettingsMenu, MediaMenu, MediaViewer, MotionComic, HelpScreen)
+	#region Start-menu side screens (LoadingScreen_SelrolinStudios, SettingsMenu, MediaMenu, MediaViewer, MotionComic, HelpScreen)
 	public static Rect TitleAtlas_TEXT_SettingsHeading = new Rect(0, 560, 400, 90);
 	public static Rect TitleAtlas_TEXT_MediaHeading = new Rect(400, 560, 400, 90);
 	public static Rect TitleAtlas_TEXT_MusicOn = new Rect(0, 650, 360, 80);
@@ -215,8 +215,8 @@ public static class GUIAtlas {
 	public static Rect TitleAtlas_TEXT_PathDrawingControls = new Rect(360, 810, 360, 80);
 	public static Rect HUDAtlas_GRAPHIC_HelpJoystick = new Rect(0, 600, 600, 400);
 	public static Rect HUDAtlas_GRAPHIC_HelpPathDrawing = new Rect(400, 200, 600, 400);
-  #endregion
-  #region Level screens (menus B helper: HUD, PrologueHUD, PauseMenu, PreLevelOfferMenu, PreLevelMenu, PostLevelMenu, PostBonusMenu)
+	#endregion
+	#region Level screens (HUD, PrologueHUD, PauseMenu, PreLevelOfferMenu, PreLevelMenu, PostLevelMenu, PostBonusMenu)
 	public static Rect HUDAtlas_GRAPHIC_PauseButton = new Rect(0, 0, 96, 96);
 	public static Rect HUDAtlas_GRAPHIC_AlarmOverlay = new Rect(96, 0, 32, 32);
 	public static Rect HUDAtlas_TEXT_Paused = new Rect(128, 0, 300, 90);
@@ -236,5 +236,5 @@ public static class GUIAtlas {
 	// The prologue tooltips lie one under the other from here; tooltip id n is row n.
 	public static Rect HUDAtlas_TEXT_PrologueTooltips = new Rect(0, 450, 600, 64);
 	public static Dictionary<char, Rect> HUDAtlas_NUMBERS_Letters = Font("abcdefghijklmnopqrstuvwxyz 0123456789", 0, 900, 22, 30);
-  #endregion
+	#endregion
 }
