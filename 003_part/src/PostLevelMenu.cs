@@ -34,16 +34,11 @@ public class PostLevelMenu : MonoBehaviour
 		LevelData lData = cData.Levels[(CritterEscape.CurrentLevel - 1) % 36];
 		int stars = CritterEscape.LevelData["L" + CritterEscape.CurrentLevel]["A"];
 		
-		Material bgMaterial = Resources.Load("GUI/Materials/Backgrounds/mWelkTowerBG") as Material;
 		Material chapterMaterial = Resources.Load("GUI/Materials/Generic/mChapterAtlas") as Material;
 		Material atlasMaterial = Resources.Load("GUI/Materials/"+CritterEscape.CurrentLanguage+"/mHUDAtlas_"+CritterEscape.CurrentLanguage) as Material;
 		int layer = SpriteCollection.AddLayer();
 		
-		BG = new Sprite(bgMaterial); SpriteCollection.PushBack(layer, BG);
-		BG.TexturePosition = new Rect(0, 0, 1024, 1024);
-		
-		TitleComplete = new Sprite(atlasMaterial); SpriteCollection.PushBack(layer, TitleComplete);
-		TitleComplete.TexturePosition = new Rect(GUIAtlas.HUDAtlas_TEXT_LevelComplete);
+		AddTitle(layer, atlasMaterial);
 		
 		Stars = new List<Sprite>();
 		for(int i=0; i<3; i++)
@@ -64,6 +59,29 @@ public class PostLevelMenu : MonoBehaviour
 		HiddenItem.TexturePosition = new Rect(GUIAtlas.ChapterAtlas_GRAPHIC_MediumRedCrystal);
 		HiddenItem.Alpha = CritterEscape.FoundHiddenItem ? 1f : 0.25f;
 		
+		AddButtons(layer, atlasMaterial);
+		
+		Redraw(Screen.width, Screen.height);
+		return layer;
+	}
+	
+	/// <summary>
+	/// The background and the heading of a tally; PostBonusMenu shares them.
+	/// </summary>
+	protected static void AddTitle(int layer, Material atlasMaterial)
+	{
+		BG = new Sprite(Resources.Load("GUI/Materials/Backgrounds/mWelkTowerBG") as Material); SpriteCollection.PushBack(layer, BG);
+		BG.TexturePosition = new Rect(0, 0, 1024, 1024);
+		
+		TitleComplete = new Sprite(atlasMaterial); SpriteCollection.PushBack(layer, TitleComplete);
+		TitleComplete.TexturePosition = new Rect(GUIAtlas.HUDAtlas_TEXT_LevelComplete);
+	}
+	
+	/// <summary>
+	/// The three buttons of a tally, pushed last so they lie over the rest.
+	/// </summary>
+	protected static void AddButtons(int layer, Material atlasMaterial)
+	{
 		ButtonLevelSelect = new Sprite(atlasMaterial); SpriteCollection.PushBack(layer, ButtonLevelSelect);
 		ButtonLevelSelect.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_LevelSelectButton);
 		
@@ -72,9 +90,6 @@ public class PostLevelMenu : MonoBehaviour
 		
 		ButtonNext = new Sprite(atlasMaterial); SpriteCollection.PushBack(layer, ButtonNext);
 		ButtonNext.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_NextButton);
-		
-		Redraw(Screen.width, Screen.height);
-		return layer;
 	}
 	
 	public static void Redraw(int screenWidth, int screenHeight)
@@ -83,8 +98,7 @@ public class PostLevelMenu : MonoBehaviour
 		float aMod = GUIAtlas.AspectMod.x;
 		float aModY = GUIAtlas.AspectMod.y;
 		
-		BG.ScreenPosition = new Rect(0, 0, screenWidth, screenHeight);
-		Place(TitleComplete, halfW, 75f);
+		RedrawTitleAndButtons(screenWidth, screenHeight);
 		for(int i=0; i<3; i++)
 		{
 			Place(Stars[i], halfW+(i-1)*130f*aMod, 190f);
@@ -92,6 +106,15 @@ public class PostLevelMenu : MonoBehaviour
 		ChallengeText.SetPosition(new Rect(halfW-(ChallengeText.TotalWidth+40f)*aMod, (330f-ChallengeText.TotalHeight*0.5f)*aModY, 0, 0));
 		Place(ChallengeStar, halfW+20f*aMod+ChallengeStar.TexturePosition.width*0.5f*aMod, 330f);
 		Place(HiddenItem, halfW+250f*aMod, 330f);
+	}
+	
+	protected static void RedrawTitleAndButtons(int screenWidth, int screenHeight)
+	{
+		float halfW = screenWidth*0.5f;
+		float aMod = GUIAtlas.AspectMod.x;
+		
+		BG.ScreenPosition = new Rect(0, 0, screenWidth, screenHeight);
+		Place(TitleComplete, halfW, 75f);
 		Place(ButtonLevelSelect, halfW-220f*aMod, 520f);
 		Place(ButtonRetry, halfW, 520f);
 		Place(ButtonNext, halfW+220f*aMod, 520f);
@@ -100,7 +123,7 @@ public class PostLevelMenu : MonoBehaviour
 	/// <summary>
 	/// Centres the sprite at x and at y scaled units from the top.
 	/// </summary>
-	private static void Place(Sprite s, float x, float y)
+	protected static void Place(Sprite s, float x, float y)
 	{
 		s.ScreenPosition = new Rect(x-s.TexturePosition.width*0.5f*GUIAtlas.AspectMod.x, (y-s.TexturePosition.height*0.5f)*GUIAtlas.AspectMod.y, s.TexturePosition.width*GUIAtlas.AspectMod.x, s.TexturePosition.height*GUIAtlas.AspectMod.y);
 	}
