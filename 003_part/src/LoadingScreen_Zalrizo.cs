@@ -107,10 +107,15 @@ public class LoadingScreen_Zalrizo : MonoBehaviour {
 				Screen1.Alpha = Screen1.Alpha - (Time.deltaTime * 2f);
 				if (Screen1.Alpha < 0.0f) Screen1.Alpha = 0.0f;
 				if (Screen1.Alpha == 0f) { FadeOut = false;
-					CritterEscape.DisplayMenu("LoadingScreen_SelrolinStudios");
+					FadedOut();
 				}
 			}
 		}
+	}
+	
+	protected virtual void FadedOut()
+	{
+		CritterEscape.DisplayMenu("LoadingScreen_SelrolinStudios");
 	}
 	#endregion
 	
