@@ -1,8 +1,10 @@
 // The start: builds the first scene and runs the frames, feeding what Unity would deliver (taps, keys, native
-// messages, trigger contacts) from commands on standard input, and prints what the game logged after each.
+// messages, trigger contacts) from commands on standard input, and prints what the game logged after each, and in a level where the player stands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -62,8 +64,8 @@ public static class Program
 				break;
 			case "screen":
 				foreach (DrawCall d in Engine.Drawn)
-					Console.WriteLine(string.Format("  {0,-28} x={1,4:F0} y={2,4:F0} w={3,4:F0} h={4,4:F0} alpha={5:F2}",
-						d.Material, d.Screen.x, d.Screen.y, d.Screen.width, d.Screen.height, d.Color.a));
+					Console.WriteLine(string.Format("  {0,-28} x={1,4:F0} y={2,4:F0} w={3,4:F0} h={4,4:F0} alpha={5:F2}{6}",
+						d.Material, d.Screen.x, d.Screen.y, d.Screen.width, d.Screen.height, d.Color.a, Glyph(d)));
 				break;
 			case "send":
 				GameObject target = GameObject.Find(w[1]);
@@ -85,6 +87,18 @@ public static class Program
 		return true;
 	}
 
+	// the character of a font glyph drawn from its atlas (1024 square): GUIAtlas's fonts are matched by atlas and rect
+	static string Glyph(DrawCall d)
+	{
+		float x = d.Source.x * 1024f, y = (1f - d.Source.y - d.Source.height) * 1024f;
+		foreach (FieldInfo f in typeof(GUIAtlas).GetFields(BindingFlags.Public | BindingFlags.Static))
+			if (f.GetValue(null) is Dictionary<char, Rect> font && d.Material.Contains(f.Name.Substring(0, f.Name.IndexOf('_'))))
+				foreach (KeyValuePair<char, Rect> g in font)
+					if (Math.Abs(g.Value.x - x) < 0.5f && Math.Abs(g.Value.y - y) < 0.5f && Math.Abs(g.Value.width - d.Source.width * 1024f) < 0.5f)
+						return " char=" + g.Key;
+		return "";
+	}
+
 	static float F(string s) { return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture); }
 
 	// one frame with the pointer at the screen point (top-left origin, as the sprites' ScreenPosition)
@@ -98,6 +112,12 @@ public static class Program
 	{
 		foreach (string l in Engine.Output) Console.WriteLine(l);
 		Engine.Output.Clear();
-		Console.WriteLine("menu=" + CritterEscape.CurrentMenu + " scene=" + Application.loadedLevelName);
+		string where = "";
+		if (CritterEscape.Player != null)
+		{
+			Vector3 p = CritterEscape.Player.CachedTransform.position;
+			where = " player=" + p.x.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + "," + p.z.ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
+		}
+		Console.WriteLine("menu=" + CritterEscape.CurrentMenu + " scene=" + Application.loadedLevelName + where);
 	}
 }

@@ -38,8 +38,14 @@ public static class Scenes
 		else if (name == "TransitionScene") Controller(typeof(TransitionSceneController));
 		else if (name.StartsWith("Level"))
 		{
-			Camera(false);
+			// the camera stands above and behind the start point, looking down at it over the walkable ground (layer 8)
+			GameObject cam = Camera(false);
+			cam.transform.position = new Vector3(0f, 15f, -15f);
+			cam.transform.rotation = Quaternion.AngleAxis(45f, Vector3.right);
 			new GameObject("StartPoint") { tag = "StartPoint" };
+			GameObject ground = new GameObject("Pathfinding") { layer = 8 };
+			ground.transform.position = new Vector3(0f, -0.5f, 0f);
+			ground.AddComponent<Collider>().size = new Vector3(200f, 1f, 200f);
 			GameObject level = new GameObject(name) { active = false };
 			level.AddComponent<LevelScript>();
 			Type script = typeof(LevelScript).Assembly.GetType(name);
@@ -52,11 +58,12 @@ public static class Scenes
 		else Debug.Log("No scene named " + name);
 	}
 
-	static void Camera(bool withSpriteCamera)
+	static GameObject Camera(bool withSpriteCamera)
 	{
 		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera>();
 		if (withSpriteCamera) cam.AddComponent<SpriteCamera>();
+		return cam;
 	}
 
 	static void Controller(Type controller)

@@ -27,7 +27,6 @@ namespace UnityEngine
 		/// <summary>A property is known once it was set.</summary>
 		public bool HasProperty(string propertyName) { return floats.ContainsKey(propertyName) || offsets.ContainsKey(propertyName); }
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0f; }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 	}

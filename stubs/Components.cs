@@ -18,7 +18,13 @@ namespace UnityEngine
 		}
 		public static Camera mainCamera { get { return main; } }
 		public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+		/// <summary>The ray from the camera through the screen point (bottom-left origin), with Unity's default 60° field of view.</summary>
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float tan = (float)System.Math.Tan(System.Math.PI / 6), aspect = (float)Screen.width / Screen.height;
+			Vector3 local = new Vector3((position.x / Screen.width * 2f - 1f) * tan * aspect, (position.y / Screen.height * 2f - 1f) * tan, 1f);
+			return new Ray(transform.position, transform.rotation * local);
+		}
 	}
 
 	public class Renderer : Component
@@ -43,7 +49,6 @@ namespace UnityEngine
 	{
 		readonly List<Vector3> points = new List<Vector3>();
 		public float startWidth, endWidth;
-		public int positionCount { get { return points.Count; } }
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetVertexCount(int count)
 		{
@@ -51,7 +56,6 @@ namespace UnityEngine
 			if (points.Count > count) points.RemoveRange(count, points.Count - count);
 		}
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
-		public Vector3 GetPosition(int index) { return points[index]; }
 	}
 
 	public class Collider : Component
@@ -82,9 +86,7 @@ namespace UnityEngine
 
 	public sealed class Animation : Behaviour
 	{
-		readonly HashSet<string> playing = new HashSet<string>();
-		public bool Play(string animation) { playing.Add(animation); return true; }
-		public bool IsPlaying(string name) { return playing.Contains(name); }
+		public bool Play(string animation) { return true; }
 	}
 
 	public sealed class AudioClip : Object { }
@@ -94,13 +96,11 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
 		public void Play()
 		{
-			isPlaying = true;
 			Engine.Sounds.Add(clip != null ? clip.name : "");
 		}
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
 		{

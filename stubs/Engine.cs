@@ -111,7 +111,6 @@ namespace UnityEngine
 		}
 		/// <summary>The key is down during the next frame.</summary>
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
-		public static void SetScreen(int width, int height) { screenWidth = width; screenHeight = height; }
 
 		/// <summary>Loads the scene now, as Application.LoadLevel does at the end of a frame.</summary>
 		public static void LoadScene(string name)

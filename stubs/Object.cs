@@ -95,6 +95,7 @@ namespace UnityEngine
 
 		bool isActive = true;
 		public string tag = "Untagged";
+		public int layer;
 		/// <summary>An inactive object gets no messages; its components wake when it first becomes active.</summary>
 		public bool active
 		{

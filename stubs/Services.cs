@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's static services (Time, Screen, Input, Application, Debug, Physics, GUI, iPhoneUtils,
 // AndroidJavaObject), the yield instructions, WWW, enums and attributes. The host (player/ or a test) sets input,
-// screen and platform answers through Engine; platform calls are logged; there is no physics, so casts hit nothing.
+// screen and platform answers through Engine; platform calls are logged; casts test the colliders' boxes (no simulation).
+// GUI draws nothing; its button answers the host's pointer.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -12,7 +13,6 @@ namespace UnityEngine
 		public static float time { get { return (float)Engine.time; } }
 		/// <summary>Scaled; inside FixedUpdate the scaled fixed step.</summary>
 		public static float deltaTime { get { return Engine.deltaTime; } }
-		public static float fixedDeltaTime { get { return Engine.FrameStep; } }
 		public static float timeScale { get { return (float)Engine.timeScale; } set { Engine.timeScale = value < 0 ? 0 : value; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
 		public static int frameCount { get { return Engine.frameCount; } }
@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static int width { get { return Engine.screenWidth; } }
 		public static int height { get { return Engine.screenHeight; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static void SetResolution(int width, int height, bool fullscreen) { Engine.SetScreen(width, height); }
 	}
 
 	public static class Input
@@ -50,21 +49,67 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 
+	/// <summary>Casts against the colliders' bounds as boxes: active objects whose layer is in the mask, triggers left out.</summary>
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			foreach (GameObject g in Engine.Objects)
+			{
+				if (!g.active || (layerMask & 1 << g.layer) == 0) continue;
+				foreach (Component c in g.Live)
+				{
+					float t;
+					if (c is Collider col && !col.isTrigger && Enters(col.bounds, ray, out t) && t <= distance)
+					{
+						distance = t;
+						hitInfo.collider = col;
+						hitInfo.point = ray.origin + ray.direction * t;
+					}
+				}
+			}
+			return hitInfo.collider != null;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+		}
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return Raycast(start, end - start, Vector3.Distance(start, end), layerMask); }
+
+		// slab test: the distance at which the ray enters the box; as in Unity, a ray that starts inside does not hit it
+		static bool Enters(Bounds b, Ray ray, out float enter)
+		{
+			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+			float[] c = { b.center.x, b.center.y, b.center.z }, h = { b.size.x / 2f, b.size.y / 2f, b.size.z / 2f };
+			float exit = float.MaxValue;
+			enter = 0f;
+			for (int i = 0; i < 3; i++)
+			{
+				if (d[i] == 0f)
+				{
+					if (Math.Abs(o[i] - c[i]) > h[i]) return false;
+					continue;
+				}
+				float t1 = (c[i] - h[i] - o[i]) / d[i], t2 = (c[i] + h[i] - o[i]) / d[i];
+				enter = Math.Max(enter, Math.Min(t1, t2));
+				exit = Math.Min(exit, Math.Max(t1, t2));
+			}
+			return enter > 0f && enter <= exit;
+		}
 	}
 
-	/// <summary>Immediate-mode GUI: nothing is drawn and no button is ever pressed.</summary>
+	/// <summary>Immediate-mode GUI (top-left origin): nothing is drawn; a button answers true on the frame the host's
+	/// press is released inside it.</summary>
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
+		public static bool Button(Rect position, string text)
+		{
+			return Engine.mouseHeldLastFrame && !Engine.mouseHeld && position.Contains(new Vector2(Engine.mousePosition.x, Screen.height - Engine.mousePosition.y));
+		}
 		public static string TextArea(Rect position, string text) { return text; }
 		public static string TextField(Rect position, string text) { return text; }
 		public static void Label(Rect position, string text) { }

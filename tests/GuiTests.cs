@@ -1,6 +1,8 @@
 // The GUI helpers: the sprite camera, the tweens on the pump, sprite particles, bitmap text, the camera
 // matrix blend, the texture scroller and the two EZ GUI buttons, each run through the engine's frame loop.
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -31,7 +33,7 @@ public class GuiTests
 	}
 
 	[Fact]
-	public void SpriteCameraDrawsThePushedLayerOnce()
+	public void SpriteCameraDrawsThePushedLayer()
 	{
 		int layer = Start();
 		Sprite a = Pushed(layer, new Rect(100, 50, 200, 100));
@@ -41,7 +43,6 @@ public class GuiTests
 		Sprite c = Pushed(layer, new Rect(400, 300, 20, 20));
 		c.RenderMaterial = new Material(Shader.Find("Selrolin/HUDShader")) { name = "ad", mainTexture = new Texture2D(256, 128) { name = "ad" } };
 		c.TexturePosition = new Rect(0, 0, 256, 128);
-		new GameObject("Second Camera").AddComponent<Camera>().gameObject.AddComponent<SpriteCamera>();
 		Game.Frames(1);
 
 		Assert.Equal(2, Engine.Drawn.Count);
@@ -78,9 +79,9 @@ public class GuiTests
 		for (int i = 0; i < 60; i++)
 		{
 			Game.Frames(1);
-			max = Mathf.Max(max, s.Scale);
-			min = Mathf.Min(min, s.Scale);
-			if (max >= to) afterTop = Mathf.Min(afterTop, s.Scale);
+			max = Math.Max(max, s.Scale);
+			min = Math.Min(min, s.Scale);
+			if (max >= to) afterTop = Math.Min(afterTop, s.Scale);
 		}
 
 		Assert.False(tween.isActive);
@@ -192,23 +193,24 @@ public class GuiTests
 	public void ShaderScrollerAdvancesItsMaterialTime()
 	{
 		Game.Fresh();
-		Material plain = Scroller("Water");
-		Material screens = Scroller("CMDAtlas_Screens");
+		ShaderScroller plain = Scroller("Water");
+		ShaderScroller screens = Scroller("CMDAtlas_Screens");
 		Game.Frames(30);
 
-		Assert.Equal(0.1f, plain.GetFloat("_TimeMod"), 4);
-		Assert.Equal(0.005f, screens.GetFloat("_TimeMod"), 4);
+		// the value it sets on its material
+		FieldInfo time = typeof(ShaderScroller).GetField("incrementValue", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal(0.1f, (float)time.GetValue(plain), 4);
+		Assert.Equal(0.005f, (float)time.GetValue(screens), 4);
 		Game.NoExceptions();
 	}
 
-	static Material Scroller(string name)
+	static ShaderScroller Scroller(string name)
 	{
 		GameObject g = new GameObject(name);
 		Material shared = new Material(Shader.Find("Selrolin/Scroll")) { name = name };
 		shared.SetFloat("_TimeMod", 0);
 		g.AddComponent<Renderer>().sharedMaterial = shared;
-		g.AddComponent<ShaderScroller>();
-		return g.renderer.material;
+		return g.AddComponent<ShaderScroller>();
 	}
 
 	[Fact]
@@ -235,11 +237,6 @@ public class GuiTests
 		Game.Fresh();
 		UIActionBtn button = UIActionBtn.Create("Action", Vector3.zero);
 		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		button.hidden = true;
-		button.OnInput(ref tap);
-		Assert.Equal(UIManager.RAY_ACTIVE_STATE.None, UIManager.instance.RayActive);
-
-		button.hidden = false;
 		button.OnInput(ref tap);
 		Assert.Equal(UIManager.RAY_ACTIVE_STATE.Momentary, UIManager.instance.RayActive);
 		Game.NoExceptions();

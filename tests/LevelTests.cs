@@ -59,12 +59,36 @@ public class LevelTests
 		CritterEscape.RescuedCritters = 2;
 		CritterEscape.FoundHiddenItem = true;
 		CritterEscape.CrittersRescued = 98;
+		Game.Frames(15);
+		Vector3 pad = CritterEscape.Player.transform.position;
 		EnterFinishPad();
+		// off the pad the player runs forward at 17 units a second
+		Game.Frames(1);
+		Assert.True(Vector3.Distance(pad + Vector3.forward * (17f * 2 / 30f), CritterEscape.Player.transform.position) < 0.01f);
 		Assert.True(Scene("InterLevel", "PostLevelMenu"));
 		Assert.Equal(1, CritterEscape.LevelData["L14"]["C"]);
 		Assert.Equal(3, CritterEscape.LevelData["L14"]["A"]);
 		Assert.Equal(1, CritterEscape.LevelData["L15"]["L"]);
 		Assert.Equal(1, PreviewLabs.PlayerPrefs.GetInt("AC14"));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void DrawnRouteIsWalkedToItsEndAndThePauseButtonDrawsNone()
+	{
+		Start(1, 2);
+		Game.Frames(15);
+		// from the player's screen point to the ground ahead of it: the line shows, the player walks it to its end
+		Game.Drag(480, 301, 480, 203);
+		LineDrawer drawer = CritterEscape.ActiveLineDrawer;
+		Vector3 end = drawer.Path[drawer.Path.Count - 1];
+		Assert.True(drawer.Path.Count > 2 && end.z > 7f);
+		Assert.True(drawer.CamTarget.GetComponent<LineRenderer>().enabled);
+		Assert.True(Game.Until(() => CritterEscape.Player.OnLastNode, 90));
+		Assert.True(Vector3.Distance(end, CritterEscape.Player.transform.position) < 0.01f);
+		Game.Drag(892, 68, 895, 70);
+		Assert.Equal(end, drawer.Path[drawer.Path.Count - 1]);
+		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "PauseMenu", 30));
 		Game.NoExceptions();
 	}
 
@@ -121,6 +145,8 @@ public class LevelTests
 			{
 				Game.Tap(PreLevelOfferMenu.ButtonNoThanks);
 				Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "HUD", 60));
+				Assert.Equal(1f, Time.timeScale);
+				Assert.False(CritterEscape.ModalScreenIsActive);
 			}
 		}
 		Assert.Equal(new[] { "HUD", "PreLevelOfferMenu", "HUD" }, menus);
@@ -143,13 +169,6 @@ public class LevelTests
 		Game.Tap(480, 320);
 		Assert.True(Scene("Level124", "PrologueHUD"));
 		Assert.Equal(1, PreviewLabs.PlayerPrefs.GetInt("MC2"));
-
-		// a tooltip trigger shows its tooltip on the prologue HUD
-		GameObject tip = new GameObject("Tooltip");
-		tip.AddComponent<PrologueTooltipTriggerScript>().TooltipId = 2;
-		Engine.TriggerEnter(tip, CritterEscape.Player.GetComponent<CharacterController>());
-		Game.Frames(40);
-		Assert.Equal(2, CritterEscape.PrologueTooltipId);
 
 		for (int stage = 2; stage <= 3; stage++)
 		{

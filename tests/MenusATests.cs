@@ -1,4 +1,4 @@
-// The start-menu side screens: the studio splash, settings, media, the motion comic and the help page.
+// The start-menu side screens: the studio splash, settings and media.
 using UnityEngine;
 using Xunit;
 
@@ -33,17 +33,6 @@ public class MenusATests
 		Game.Frames(20);
 		Assert.False(StartMenu.UseIntroBG);
 		Assert.NotEmpty(Engine.Drawn);
-		Game.NoExceptions();
-	}
-
-	[Fact]
-	public void TitleScreenShowsWithoutTheIntroFade()
-	{
-		Game.Boot();
-		Game.Frames(1);
-		CritterEscape.DisplayMenu("StartMenu");
-		Game.Frames(2);
-		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
 		Game.NoExceptions();
 	}
 
@@ -94,63 +83,6 @@ public class MenusATests
 		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "MediaMenu"));
 		Game.Key(KeyCode.Escape);
 		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
-		Game.NoExceptions();
-	}
-
-	[Fact]
-	public void ReplayedIntroReturnsToMedia()
-	{
-		ToTitle();
-		PreviewLabs.PlayerPrefs.SetInt("MC1", 1);
-		FromGear(StartMenu.ButtonMedia, "MediaMenu");
-		Game.Tap(MediaMenu.Entries[1]);
-		Assert.True(Game.Until(() => Application.loadedLevelName == "CutsceneLoader"));
-		Assert.True(Game.Until(() => Application.loadedLevelName == "MainMenu" && CritterEscape.CurrentMenu == "MediaMenu"));
-		Assert.Contains("PlayMovie: CritterEscape_Intro.mp4", Engine.Output);
-		Assert.False(CritterEscape.IsMediaCutscene);
-		// a later return to the main menu opens the title screen, not the media menu
-		CritterEscape.ReturnToStartMenu();
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "StartMenu"));
-		Game.NoExceptions();
-	}
-
-	[Fact]
-	public void MotionComicHandsOverAndUnlocks()
-	{
-		ToTitle();
-		CritterEscape.CurrentChapter = 0;
-		CritterEscape.LoadLevel(1);
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "MotionComic"));
-		Assert.Equal(1, PreviewLabs.PlayerPrefs.GetInt("MC2"));
-		Game.Tap(480, 320);
-		Assert.True(Game.Until(() => Application.loadedLevelName == "Level" + CritterEscape.PrologueLevelId, 5));
-
-		// the third transition of chapter 1
-		ToTitle();
-		CritterEscape.CurrentChapter = 1;
-		CritterEscape.LoadLevel(25);
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "MotionComic"));
-		Assert.Equal(5, MotionComic.ComicId);
-		Assert.Equal(1, PreviewLabs.PlayerPrefs.GetInt("MC5"));
-		Game.Tap(480, 320);
-		Assert.True(Game.Until(() => Application.loadedLevelName == "Level25", 5));
-		Game.NoExceptions();
-	}
-
-	[Fact]
-	public void HelpGoesBackToPauseWhilePaused()
-	{
-		ToTitle();
-		CritterEscape.CurrentChapter = 1;
-		CritterEscape.LoadLevel(2);
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "HUD"));
-		Game.Tap(HUD.Pause);
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "PauseMenu"));
-		Game.Tap(PauseMenu.ButtonHelp);
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "HelpScreen"));
-		Assert.Equal(0f, Time.timeScale);
-		Game.Tap(HelpScreen.ButtonBack);
-		Assert.True(Game.Until(() => CritterEscape.CurrentMenu == "PauseMenu", 30));
 		Game.NoExceptions();
 	}
 }

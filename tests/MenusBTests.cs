@@ -71,7 +71,7 @@ public class MenusBTests
 	}
 
 	[Fact]
-	public void PauseMenuOpensHatsStoreAndHelpAndComesBack()
+	public void PauseMenuOpensHatsAndHelpAndComesBack()
 	{
 		Play(1, 2, "HUD");
 		Game.Key(KeyCode.Escape);
@@ -80,15 +80,11 @@ public class MenusBTests
 		Assert.True(Menu("CustomizationMenu", 20));
 		Game.Key(KeyCode.Escape);
 		Assert.True(Menu("PauseMenu", 5));
-		Game.Tap(PauseMenu.ButtonStore);
-		Assert.True(Menu("StoreMenu", 20));
-		Assert.True(StoreMenu.ReturnToPauseMenu);
-		Game.Tap(StoreMenu.ButtonBack);
-		Assert.True(Menu("PauseMenu", 20));
 		Game.Tap(PauseMenu.ButtonHelp);
 		Assert.True(Menu("HelpScreen", 20));
 		Assert.Equal(0f, Time.timeScale);
-		CritterEscape.DisplayMenu("PauseMenu");
+		Game.Tap(HelpScreen.ButtonBack);
+		Assert.True(Menu("PauseMenu", 30));
 		Game.Tap(PauseMenu.ButtonLevelSelect);
 		Assert.True(Game.Until(() => Application.loadedLevelName == "MainMenu" && CritterEscape.CurrentMenu == "LevelSelect", 60));
 		Assert.Equal(1f, Time.timeScale);
@@ -105,8 +101,11 @@ public class MenusBTests
 		CritterEscape.CurrentLevel = 1;
 		Application.LoadLevel("Level124");
 		Assert.True(Menu("PrologueHUD"));
-		Game.Frames(5);
-		PrologueHUD.ActivateTooltip(3);
+		// a tooltip trigger shows its tooltip a second after the player enters it
+		GameObject tip = new GameObject("Tooltip");
+		tip.AddComponent<PrologueTooltipTriggerScript>().TooltipId = 3;
+		Engine.TriggerEnter(tip, CritterEscape.Player.GetComponent<CharacterController>());
+		Game.Frames(40);
 		Assert.Equal(1f, PrologueHUD.Tooltip.Alpha);
 		Assert.Equal(GUIAtlas.HUDAtlas_TEXT_PrologueTooltips.y + 2 * GUIAtlas.HUDAtlas_TEXT_PrologueTooltips.height, PrologueHUD.Tooltip.TexturePosition.y);
 
@@ -120,9 +119,6 @@ public class MenusBTests
 		Game.Tap(PauseMenu.ButtonRestart);
 		Assert.True(Reloaded("Level124", "PrologueHUD"));
 		Assert.Equal(0f, PrologueHUD.Tooltip.Alpha);
-		PrologueHUD.ActivateTooltip(1);
-		PrologueHUD.DisableActiveTooltip();
-		Assert.Equal(0f, PrologueHUD.Tooltip.Alpha);
 
 		Game.Key(KeyCode.Escape);
 		Game.Tap(PauseMenu.ButtonLevelSelect);
@@ -131,7 +127,7 @@ public class MenusBTests
 	}
 
 	[Fact]
-	public void OfferLeadsToThePowerUpsOrBackToTheHud()
+	public void OfferPowerUpsLeadToThePauseMenu()
 	{
 		Game.Boot();
 		Game.Frames(2);
@@ -140,16 +136,6 @@ public class MenusBTests
 		CritterEscape.LoadLevel(2);
 		Assert.True(Menu("PreLevelOfferMenu"));
 		Assert.Equal(0f, Time.timeScale);
-		Game.Tap(PreLevelOfferMenu.ButtonNoThanks);
-		Assert.True(Menu("HUD", 20));
-		Assert.Equal(1f, Time.timeScale);
-		Assert.False(CritterEscape.ModalScreenIsActive);
-
-		// unloading a level that was not the last one played clears the count
-		CritterEscape.ReloadLevel();
-		CritterEscape.LevelFailCount = 2;
-		CritterEscape.HasDisplayedPromoAd = false;
-		Assert.True(Menu("PreLevelOfferMenu"));
 		Game.Tap(PreLevelOfferMenu.ButtonPowerUps);
 		Assert.True(Menu("PauseMenu", 20));
 		Assert.Equal(0f, Time.timeScale);

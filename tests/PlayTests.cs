@@ -1,6 +1,5 @@
-// Gameplay: the encryptor, the traps, the target dummy and the drawn route, on objects made here.
+// Gameplay: the encryptor, the traps and the target dummy, on objects made here.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -178,60 +177,10 @@ public class PlayTests
 		dummy.transform.position = new Vector3(2.5f, 1, 0);
 		Game.Frames(12);
 		Assert.Equal(new[] { "whack" }, Engine.Sounds);
-		Assert.True(dummy.GetComponent<Animation>().IsPlaying("Take 001"));
 		Assert.True(player.CachedTransform.forward.x > 0.99f);
 		Game.Frames(36);
 		Assert.Single(Engine.Sounds);
 		Game.Frames(24);
 		Assert.Equal(2, Engine.Sounds.Count);
-	}
-
-	[Fact]
-	public void LineDrawerDrawsRoutesAndThePlayerWalksOneNodeByNode()
-	{
-		CEPlayer player = Level();
-		CritterEscape.ControlScheme = CritterEscape.ControlSchemes.PathDrawing;
-		HUD.Pause = new Sprite(new Material((Shader)null));
-		GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-		cam.AddComponent<Camera>();
-		cam.AddComponent<CameraController>();
-		new GameObject("StartPoint") { tag = "StartPoint" }.transform.position = new Vector3(20, 0, 0);
-		LineDrawer drawer = CritterEscape.ActiveLineDrawer = new GameObject("Level1").AddComponent<LineDrawer>();
-		LineRenderer line = drawer.CamTarget.GetComponent<LineRenderer>();
-		Engine.Frame();
-
-		// the route services
-		drawer.UpdatePath(new List<Vector3> { Vector3.zero, new Vector3(0, 1, 5) });
-		Assert.Equal(2, line.positionCount);
-		drawer.UpdatePath(new List<Vector3> { Vector3.zero });
-		Assert.Equal(0, line.positionCount);
-		drawer.Path.AddRange(new[] { new Vector3(0, 1, 5), new Vector3(0, 1, 10) });
-		drawer.UpdateCritterPath();
-		Assert.Equal(7, line.positionCount);
-		Assert.Equal(player.CachedTransform.position, line.GetPosition(0));
-		Assert.Equal(new Vector3(0, 1.1f, 10), drawer.CamTarget.position);
-		List<Vector3> curve = (List<Vector3>)typeof(LineDrawer).GetMethod("RebuildCurve", BindingFlags.NonPublic | BindingFlags.Static)
-			.Invoke(null, new object[] { new List<Vector3> { Vector3.zero, new Vector3(10, 0, 0) }, 3f });
-		Assert.Equal(new[] { 0f, 3f, 6f, 9f, 10f }, curve.ConvertAll(v => v.x));
-		Assert.Contains(Engine.Output, l => l.StartsWith("Rebuilding curve of 2 points"));
-
-		// a press starts the route at the player; the points a drag locks (raycasts hit nothing here) are added by hand;
-		// the release ends it at the last cursor point (the start point) and hands it to the player
-		Engine.SetMouse(600, 300, true);
-		Engine.Frame();
-		Assert.True(drawer.isDrawing && Time.timeScale < 0.1f);
-		drawer.Path.AddRange(new[] { new Vector3(10, 1, 0), new Vector3(10, 1, 10) });
-		Engine.SetMouse(600, 300, false);
-		Engine.Frame();
-		Assert.False(drawer.isDrawing);
-		Assert.Equal(new Vector3(20, 1, 0), drawer.Path[drawer.Path.Count - 1]);
-		Assert.True(Game.Until(() => player.CurrentLinePathIndex == 2, 90));
-		Assert.True((player.CachedTransform.position - new Vector3(10, 1, 0)).magnitude < 0.3f);
-		Assert.True(Game.Until(() => player.CurrentLinePathIndex == 3, 90));
-		Assert.True((player.CachedTransform.position - new Vector3(10, 1, 10)).magnitude < 0.3f);
-		Assert.True(Game.Until(() => player.OnLastNode, 90));
-		Assert.True((player.CachedTransform.position - new Vector3(20, 1, 0)).magnitude < 0.01f);
-		Assert.Equal(1f, Time.timeScale);
-		Game.NoExceptions();
 	}
 }

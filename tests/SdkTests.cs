@@ -139,7 +139,25 @@ public class SdkTests
 		IxdalorBalanceControl.drawRect = new Rect(5, 7, 0, 0);
 		Assert.Equal(new Rect(5, 57, 300, 100), IxdalorBalanceControl.calcMainRect(new Rect(0, 0, 300, 200)));
 		Assert.Equal(new Rect(80, 7, 150, 50), IxdalorBalanceControl.calcMainRect(new Rect(100, 100, 300, 50)));
-		Assert.True(IxdalorBalanceControl.checkValidRect(new Rect(0, 0, 1, 1)));
+	}
+
+	// a host of the balance widget: it is drawn from OnGUI every frame, as its summary asks
+	class BalanceHost : MonoBehaviour
+	{
+		public int clicks;
+		void OnGUI() { if (IxdalorBalanceControl.AndroidBalanceButton()) clicks++; }
+	}
+
+	[Fact]
+	public void BalanceWidgetReportsItsClickOnce()
+	{
+		Game.Fresh();
+		IxdalorBalanceControl.drawRect = new Rect(10, 20, 276, 92);
+		BalanceHost host = new GameObject("Balance").AddComponent<BalanceHost>();
+		Game.Tap(100, 60);
+		Assert.Equal(1, host.clicks);
+		Game.Tap(100, 580);
+		Assert.Equal(1, host.clicks);
 	}
 
 	[Fact]

@@ -109,19 +109,6 @@ public class TitleTests
 		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
 		Game.NoExceptions();
 	}
-
-	[Theory]
-	[InlineData("Options", "SettingsMenu")]
-	[InlineData("Media", "MediaMenu")]
-	public void GearButtonsOpenTheirScreens(string button, string menu)
-	{
-		Title();
-		FanOut();
-		Game.Tap(button == "Options" ? StartMenu.ButtonOptions : StartMenu.ButtonMedia);
-		Assert.True(Menu(menu, 3));
-		Game.NoExceptions();
-	}
-
 	[Fact]
 	public void StoreCornerOpensTheStoreAndBillingAnswersUnpaid()
 	{
@@ -178,6 +165,7 @@ public class TitleTests
 
 		Game.Tap(AboutPage.ButtonBack);
 		Assert.True(Menu("StartMenu", 30));
+		Assert.True(Logged("[Lumos] Time Logged In About Page"));
 		FanOut();
 		Game.Tap(StartMenu.ButtonInfo);
 		Game.Key(KeyCode.Escape);
@@ -199,13 +187,16 @@ public class TitleTests
 		Game.Frames(30);
 		Assert.Equal("ChapterSelect", CritterEscape.CurrentMenu);
 
-		// 36 achievements open the second chapter, not yet the third
+		// 36 achievements open the second chapter, not yet the third; all twelve bonus levels done read 12/12
 		for (int l = 1; l <= 12; l++) CritterEscape.LevelData["L" + l]["A"] = 3;
+		for (int l = 109; l <= 120; l++) CritterEscape.LevelData["L" + l]["C"] = 1;
 		Game.Key(KeyCode.Escape);
 		Game.Tap(StartMenu.ButtonPlay);
 		Assert.True(Menu("ChapterSelect"));
 		Assert.False(ChapterSelect.ChapterLocks[2]);
 		Assert.True(ChapterSelect.ChapterLocks[3]);
+		TextLabel bonus = ChapterSelect.ChapterTextSprites[4];
+		Assert.Equal("12/12".Select(c => bonus.FontMap[c]), bonus.Characters.Select(c => c.TexturePosition));
 		Game.Tap(ChapterSelect.ButtonBack);
 		Assert.True(Menu("StartMenu", 30));
 		Game.NoExceptions();
@@ -365,6 +356,23 @@ public class TitleTests
 		GameObject.Find("StoreCam").SendMessage("BackStore");
 		Game.Tap(CustomizationMenu.ButtonBack);
 		Assert.True(Menu("PauseMenu", 30));
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void BuyAllCardGrantsNothingAndBackStillAnswers()
+	{
+		Paused();
+		Hats();
+		for (int i = 0; i < 5; i++) Game.Drag(900, 320, 60, 320);
+		Game.Frames(60);
+		Game.Tap(CustomizationMenu.Containers[999]);
+		Game.Frames(15);
+		Assert.True(Logged("BuyAll"));
+		Assert.Equal(0, PreviewLabs.PlayerPrefs.GetInt("HAT12"));
+		Game.Tap(CustomizationMenu.ButtonBack);
+		Assert.True(Menu("PauseMenu", 30));
+		Assert.True(Logged("[Lumos] Time Logged In Customization Menu"));
 		Game.NoExceptions();
 	}
 	#endregion

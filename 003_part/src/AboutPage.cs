@@ -336,7 +336,7 @@ public class AboutPage : MonoBehaviour
 	public static void Close()
 	{
 		// Logs the time spent on this screen since Setup stored TimeStarted.
-		CritterEscape.TrackEvent("Time Logged In Media Menu",Time.time-TimeStarted, true);
+		CritterEscape.TrackEvent("Time Logged In About Page",Time.time-TimeStarted, true);
 	}
 	
 	public static void ResetPositions()

@@ -40,7 +40,8 @@ public class CEPlayer : CECharacter
 	
 	void Update()
 	{
-		if(HasDied)
+		// Off the finish pad MoveObjectForward drives the player.
+		if(HasDied || GetComponent<MoveObjectForward>() != null)
 		{
 			return;
 		}

@@ -370,9 +370,8 @@ public class ChapterSelect : MonoBehaviour
 						int bonusLevelsCompleted = 0;
 						
 						// The count stops at the first uncompleted bonus level, so a gap hides any
-						// later completions. The loop reads keys L109 to L119 and stops before l =
-						// 12, so at most 11 are counted against a displayed total of 12.
-						for (int l = 1; l < 12; l++) {
+						// later completions. The loop reads keys L109 to L120.
+						for (int l = 1; l <= 12; l++) {
 							if (CritterEscape.LevelData["L" + (l + 108).ToString()]["C"] == 0) {
 								break;
 							} else {

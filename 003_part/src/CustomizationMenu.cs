@@ -613,7 +613,7 @@ public class CustomizationMenu : MonoBehaviour
 		
 		SpriteCollection.RemoveLayers();
 		
-		CritterEscape.TrackEvent("Time Logged In Store", ((Time.time) - TimeStarted), true); 
+		CritterEscape.TrackEvent("Time Logged In Customization Menu", ((Time.time) - TimeStarted), true); 
 		
 		Debug.Log("CustomizationMenu was closed");
 		if(CustomizationMenu.CustomizationMenuInstance != null){
@@ -862,7 +862,7 @@ public class CustomizationMenu : MonoBehaviour
 						if(item.Value.ScreenPosition.Contains(mouseDown)){
 							if(item.Value.ScreenPosition.Contains(mouseUp)){
 								// The buy-all card sets ActiveDialogue before its coroutine, so
-								// further taps are routed to the dialogue branch.
+								// further taps are routed to the dialogue branch until it ends.
 								if ( item.Key == 999 ) {
 									ActiveDialogue = true;
 									StartCoroutine(PurchaseAllItems(item.Key));	
@@ -1008,6 +1008,9 @@ public class CustomizationMenu : MonoBehaviour
 		}
 		
 		Debug.Log("BuyAll");
+		ActiveDialogue = false;
+		isTapped = false;
+		LoadingBG.Alpha = 0;
 	}
 	
 	public void DisplayPurchaseDialogue(){

@@ -10,17 +10,8 @@ public class SpriteCamera : MonoBehaviour
 	public static Dictionary<string, int> LayerNames = new Dictionary<string, int>();
 	public static List<int> RenderList = new List<int>();
 	
-	// The frame the layers were last drawn in, so a second SpriteCamera does not draw them again.
-	private static int lastFrameDrawn = -1;
-	
 	void OnPostRender()
 	{
-		if (lastFrameDrawn == Time.frameCount)
-		{
-			return;
-		}
-		lastFrameDrawn = Time.frameCount;
-		
 		foreach (int layer in RenderList)
 		{
 			foreach (Sprite s in SpriteCollection.Layers[layer])

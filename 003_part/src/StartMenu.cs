@@ -121,6 +121,7 @@ public class StartMenu : MonoBehaviour
         ButtonGearAnimate = false;
         ButtonGearAnimateOut = false;
 
+        if (UseIntroBG == true)
         {
             IntroBG = new Sprite(atlasMaterial);
             SpriteCollection.PushBack(layer, IntroBG);

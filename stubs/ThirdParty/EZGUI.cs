@@ -6,7 +6,7 @@ using UnityEngine;
 public class SpriteRoot : MonoBehaviour
 {
 	protected bool deleted;
-	public bool hidden;
+	protected bool hidden;
 	public bool IsHidden() { return hidden; }
 	public virtual void Copy(SpriteRoot s) { }
 }
@@ -20,7 +20,7 @@ public class AutoSpriteControlBase : SpriteRoot
 
 public class UIButton : AutoSpriteControlBase
 {
-	public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
+	public enum CONTROL_STATE { NORMAL, ACTIVE }
 	public bool repeat;
 	public float delay;
 	public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
@@ -36,7 +36,7 @@ public class UIButton : AutoSpriteControlBase
 
 public struct POINTER_INFO
 {
-	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, MOVE }
+	public enum INPUT_EVENT { PRESS, RELEASE, TAP }
 	public INPUT_EVENT evt;
 }
 

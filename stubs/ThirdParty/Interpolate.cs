@@ -4,7 +4,7 @@ using System;
 
 public class Interpolate
 {
-	public enum EaseType { Linear, EaseInQuad, EaseOutQuad, EaseInOutQuad, EaseInCubic, EaseOutCubic, EaseInOutCubic, EaseInSine, EaseOutSine, EaseInOutSine }
+	public enum EaseType { Linear, EaseInQuad, EaseOutQuad, EaseInCubic, EaseOutCubic, EaseInOutCubic, EaseInOutSine }
 
 	public delegate float Function(float start, float distance, float elapsedTime, float duration);
 
@@ -14,12 +14,9 @@ public class Interpolate
 		{
 			case EaseType.EaseInQuad: return (s, d, e, t) => s + d * P(e, t) * P(e, t);
 			case EaseType.EaseOutQuad: return (s, d, e, t) => s - d * P(e, t) * (P(e, t) - 2f);
-			case EaseType.EaseInOutQuad: return (s, d, e, t) => { float p = P(e, t) * 2f; return p < 1f ? s + d / 2f * p * p : s - d / 2f * ((p - 1f) * (p - 3f) - 1f); };
 			case EaseType.EaseInCubic: return (s, d, e, t) => s + d * P(e, t) * P(e, t) * P(e, t);
 			case EaseType.EaseOutCubic: return (s, d, e, t) => { float p = P(e, t) - 1f; return s + d * (p * p * p + 1f); };
 			case EaseType.EaseInOutCubic: return (s, d, e, t) => { float p = P(e, t) * 2f; if (p < 1f) return s + d / 2f * p * p * p; p -= 2f; return s + d / 2f * (p * p * p + 2f); };
-			case EaseType.EaseInSine: return (s, d, e, t) => s - d * (float)Math.Cos(P(e, t) * Math.PI / 2) + d;
-			case EaseType.EaseOutSine: return (s, d, e, t) => s + d * (float)Math.Sin(P(e, t) * Math.PI / 2);
 			case EaseType.EaseInOutSine: return (s, d, e, t) => s - d / 2f * ((float)Math.Cos(Math.PI * P(e, t)) - 1f);
 			default: return (s, d, e, t) => s + d * P(e, t);
 		}

@@ -37,7 +37,6 @@ namespace PreviewLabs
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static int GetInt(string key) { int v; return Values.TryGetValue(key, out v) ? v : 0; }
 		public static void SetInt(string key, int value) { Values[key] = value; }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Flush()
 		{
