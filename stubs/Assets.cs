@@ -11,18 +11,9 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public Shader shader;
 		public Texture mainTexture { get; set; }
 
-		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-		public Material(Material source)
-		{
-			shader = source.shader;
-			mainTexture = source.mainTexture;
-			name = source.name;
-			foreach (var p in source.offsets) offsets[p.Key] = p.Value;
-			foreach (var p in source.floats) floats[p.Key] = p.Value;
-		}
+		public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 
 		/// <summary>A property is known once it was set.</summary>
 		public bool HasProperty(string propertyName) { return floats.ContainsKey(propertyName) || offsets.ContainsKey(propertyName); }

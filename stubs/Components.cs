@@ -29,27 +29,14 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material instance;
 		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get; set; }
-		/// <summary>The renderer's own copy of its shared material, named "&lt;name&gt; (Instance)".</summary>
-		public Material material
-		{
-			get
-			{
-				if (instance == null && sharedMaterial != null)
-					instance = new Material(sharedMaterial) { name = sharedMaterial.name + " (Instance)" };
-				return instance;
-			}
-			set { instance = value; }
-		}
+		public Material material { get; set; }
 	}
 
 	public sealed class LineRenderer : Renderer
 	{
 		readonly List<Vector3> points = new List<Vector3>();
-		public float startWidth, endWidth;
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
+		public void SetWidth(float start, float end) { }
 		public void SetVertexCount(int count)
 		{
 			while (points.Count < count) points.Add(Vector3.zero);
@@ -65,18 +52,12 @@ namespace UnityEngine
 		public virtual Bounds bounds { get { return new Bounds(transform.position, size); } }
 	}
 
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	public sealed class CharacterController : Collider
 	{
-		public float radius = 0.5f, height = 2f;
-		public override Bounds bounds { get { return new Bounds(transform.position, new Vector3(radius * 2f, height, radius * 2f)); } }
+		// Unity's default capsule: radius 0.5, height 2
+		public override Bounds bounds { get { return new Bounds(transform.position, new Vector3(1f, 2f, 1f)); } }
 		/// <summary>No physics: the controller moves the whole way.</summary>
-		public CollisionFlags Move(Vector3 motion)
-		{
-			transform.position = transform.position + motion;
-			return CollisionFlags.None;
-		}
+		public void Move(Vector3 motion) { transform.position = transform.position + motion; }
 	}
 
 	public sealed class ParticleEmitter : Component

@@ -23,7 +23,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		// the frame step, in seconds of both game and real time
-		public const float FrameStep = 1f / 30f;
+		const float FrameStep = 1f / 30f;
 
 		/// <summary>Builds the scene of that name; the start (player/) registers it.</summary>
 		public static Action<string> SceneBuilder;
@@ -63,9 +63,9 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
 		public static NetworkReachability InternetReachability = NetworkReachability.NotReachable;
-		public static DeviceOrientation DeviceOrientation = DeviceOrientation.LandscapeLeft;
+		internal static DeviceOrientation DeviceOrientation = DeviceOrientation.LandscapeLeft;
 
-		public static IEnumerable<GameObject> Objects { get { return objects.Where(g => !g.destroyed && !g.pendingDestroy).ToList(); } }
+		internal static IEnumerable<GameObject> Objects { get { return objects.Where(g => !g.destroyed && !g.pendingDestroy).ToList(); } }
 		public static string PersistentDataPath
 		{
 			get { if (dataPath == null) { dataPath = Path.Combine(Path.GetTempPath(), "unity-standin-data"); Directory.CreateDirectory(dataPath); } return dataPath; }
@@ -90,7 +90,7 @@ namespace UnityEngine
 			PreviewLabs.PlayerPrefs.Unload();
 		}
 
-		public static void Log(string line)
+		internal static void Log(string line)
 		{
 			Output.Add(line);
 		}
@@ -127,7 +127,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Sends the message to every live behaviour, as Unity does for OnApplicationPause and OnApplicationQuit.</summary>
-		public static void Broadcast(string message, object value)
+		static void Broadcast(string message, object value)
 		{
 			foreach (GameObject g in Objects)
 				foreach (Component c in g.Live.ToList())

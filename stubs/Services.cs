@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.deltaTime; } }
 		public static float timeScale { get { return (float)Engine.timeScale; } set { Engine.timeScale = value < 0 ? 0 : value; } }
 		public static float realtimeSinceStartup { get { return (float)Engine.realtime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 	}
 
 	public static class Screen
@@ -163,7 +162,7 @@ namespace UnityEngine
 			if (Application.internetReachability == NetworkReachability.NotReachable) failure = "Could not resolve host: no network";
 			else download = new HttpClient().GetByteArrayAsync(url);
 		}
-		public bool isDone { get { return download == null || download.IsCompleted; } }
+		internal bool isDone { get { return download == null || download.IsCompleted; } }
 		public string error { get { return failure ?? (download != null && download.IsFaulted ? download.Exception.GetBaseException().Message : null); } }
 		public string text { get { return error == null && download != null && isDone ? System.Text.Encoding.UTF8.GetString(download.Result) : ""; } }
 		public Texture2D texture
@@ -181,25 +180,23 @@ namespace UnityEngine
 
 	#region Enums and attributes
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4 }
-	public enum DeviceOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, FaceUp = 5, FaceDown = 6 }
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum PrimitiveType { Cube = 3 }
+	public enum DeviceOrientation { LandscapeLeft = 3, LandscapeRight = 4 }
+	public enum ScreenOrientation { LandscapeLeft = 3, LandscapeRight = 4 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Menu = 319, Mouse0 = 323
+		Escape = 27, H = 104, M = 109, Menu = 319, Mouse0 = 323
 	}
-	public enum iPhoneMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
-	public enum iPhoneMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+	public enum iPhoneMovieControlMode { Hidden = 3 }
+	public enum iPhoneMovieScalingMode { AspectFill = 2 }
 
 	public sealed class HideInInspector : Attribute { }
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public readonly Type requiredComponent;
+		internal readonly Type requiredComponent;
 		public RequireComponent(Type requiredComponent) { this.requiredComponent = requiredComponent; }
 	}
 	#endregion

@@ -174,7 +174,7 @@ public class GuiTests
 	{
 		Game.Fresh();
 		MatrixBlender blender = new GameObject("cam").AddComponent<MatrixBlender>();
-		Matrix4x4 target = Matrix4x4.identity;
+		Matrix4x4 target = new Matrix4x4();
 		target[0, 0] = 3;
 		target[1, 3] = -2;
 		Time.timeScale = 0;
@@ -207,9 +207,10 @@ public class GuiTests
 	static ShaderScroller Scroller(string name)
 	{
 		GameObject g = new GameObject(name);
-		Material shared = new Material(Shader.Find("Selrolin/Scroll")) { name = name };
-		shared.SetFloat("_TimeMod", 0);
-		g.AddComponent<Renderer>().sharedMaterial = shared;
+		// a renderer's own copy of its material, as Unity names it
+		Material own = new Material(Shader.Find("Selrolin/Scroll")) { name = name + " (Instance)" };
+		own.SetFloat("_TimeMod", 0);
+		g.AddComponent<Renderer>().material = own;
 		return g.AddComponent<ShaderScroller>();
 	}
 

@@ -29,7 +29,7 @@ public class PlayTests
 	static GameObject Lit(string name)
 	{
 		GameObject g = new GameObject(name);
-		g.AddComponent<Renderer>().sharedMaterial = new Material((Shader)null);
+		g.AddComponent<Renderer>().material = new Material((Shader)null);
 		return g;
 	}
 
@@ -75,9 +75,9 @@ public class PlayTests
 		Assert.True(door.IsOpen && door.Bubbles.emit);
 		Assert.True(enemy.HasDied && !player.HasDied);
 		Assert.Equal(1, CritterEscape.KOdEnemiesWithTraps);
-		float far = (enemy.CachedTransform.position - door.CachedTransform.position).magnitude;
+		float far = Vector3.Distance(enemy.CachedTransform.position, door.CachedTransform.position);
 		Game.Frames(10);
-		Assert.True((enemy.CachedTransform.position - door.CachedTransform.position).magnitude < far);
+		Assert.True(Vector3.Distance(enemy.CachedTransform.position, door.CachedTransform.position) < far);
 
 		// open: the Hazmat hat protects the player and the critters; a rampage only ends
 		player.MightyMuckActive = false;

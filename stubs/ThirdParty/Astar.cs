@@ -29,8 +29,8 @@ namespace AstarClasses
 	public struct Int3
 	{
 		public int x, y, z;
-		public Int3(Vector3 v) { x = Mathf.RoundToInt(v.x * 1000f); y = Mathf.RoundToInt(v.y * 1000f); z = Mathf.RoundToInt(v.z * 1000f); }
-		public Vector3 ToVector3() { return new Vector3(x / 1000f, y / 1000f, z / 1000f); }
+		public Int3(Vector3 v) { x = (int)System.Math.Round(v.x * 1000f); y = (int)System.Math.Round(v.y * 1000f); z = (int)System.Math.Round(v.z * 1000f); }
+		internal Vector3 ToVector3() { return new Vector3(x / 1000f, y / 1000f, z / 1000f); }
 	}
 	public class Node { public Vector3 vectorPos; }
 }
