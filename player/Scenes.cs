@@ -54,6 +54,13 @@ public static class Scenes
 			GameObject pad = new GameObject("FinishPad");
 			pad.AddComponent<Collider>().isTrigger = true;
 			pad.AddComponent<FinishPadTrigger>();
+			// the training level holds a tooltip trigger for the stage it is played as
+			if (name == "Level" + CritterEscape.PrologueLevelId)
+			{
+				GameObject tip = new GameObject("Tooltip");
+				tip.AddComponent<Collider>().isTrigger = true;
+				tip.AddComponent<PrologueTooltipTriggerScript>().TooltipId = CritterEscape.CurrentPrologueLevel;
+			}
 		}
 		else Debug.Log("No scene named " + name);
 	}
