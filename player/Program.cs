@@ -1,5 +1,6 @@
 // The start: builds the first scene and runs the frames, feeding what Unity would deliver (taps, keys, native
-// messages, trigger contacts) from commands on standard input, and prints what the game logged after each, and in a level where the player stands.
+// messages, trigger contacts) from commands on standard input, and prints what the game logged after each (in a
+// level, where the player stands).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -112,12 +113,8 @@ public static class Program
 	{
 		foreach (string l in Engine.Output) Console.WriteLine(l);
 		Engine.Output.Clear();
-		string where = "";
-		if (CritterEscape.Player != null)
-		{
-			Vector3 p = CritterEscape.Player.CachedTransform.position;
-			where = " player=" + p.x.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + "," + p.z.ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
-		}
+		string where = CritterEscape.Player == null ? "" : string.Format(System.Globalization.CultureInfo.InvariantCulture,
+			" player={0:F1},{1:F1}", CritterEscape.Player.CachedTransform.position.x, CritterEscape.Player.CachedTransform.position.z);
 		Console.WriteLine("menu=" + CritterEscape.CurrentMenu + " scene=" + Application.loadedLevelName + where);
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's built-in components (Camera, Renderer, LineRenderer, Collider, CharacterController,
 // ParticleEmitter, Animation, AudioSource, AudioListener): they keep their state; nothing is rendered, heard or simulated.
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -35,14 +34,10 @@ namespace UnityEngine
 
 	public sealed class LineRenderer : Renderer
 	{
-		readonly List<Vector3> points = new List<Vector3>();
+		// nothing is rendered and nothing reads the line back
 		public void SetWidth(float start, float end) { }
-		public void SetVertexCount(int count)
-		{
-			while (points.Count < count) points.Add(Vector3.zero);
-			if (points.Count > count) points.RemoveRange(count, points.Count - count);
-		}
-		public void SetPosition(int index, Vector3 position) { points[index] = position; }
+		public void SetVertexCount(int count) { }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public class Collider : Component
