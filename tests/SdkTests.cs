@@ -73,9 +73,10 @@ public class SdkTests
 	public void BlacklistGivesIdsAndCounts()
 	{
 		Game.Fresh();
-		IxdalorCallbackManager.blLib.SetSuccessCallBack((ids, r) => Hit(string.Join("|", ids) + " " + r.start + "/" + r.count + "/" + r.total));
+		IxdalorCallbackManager.blLib.SetSuccessCallBack((ids, r) => Hit(ids.Count + ":" + string.Join("|", ids) + " " + r.start + "/" + r.count + "/" + r.total));
 		dummydataForIDEEditor.IxdalorSocialRequestDispatcherCheckBlackList("");
-		Assert.Equal(new[] { "1004|1005 0/2/2" }, got);
+		new IxdalorCallback().OnCheckBlacklistCompleteSuccess("{{}}{start::0}{count::0}{total::0}");
+		Assert.Equal(new[] { "2:1004|1005 0/2/2", "0: 0/0/0" }, got);
 	}
 
 	[Fact]
@@ -85,7 +86,9 @@ public class SdkTests
 		IxdalorCallbackManager.usrLib.SetSuccessCallBack(u => Hit(u.nickname));
 		dummydataForIDEEditor.IxdalorSocialRequestDispatcherGetCurrentUser("");
 		dummydataForIDEEditor.IxdalorSocialRequestDispatcherGetUser("");
-		Assert.Equal(new[] { "Player", "Friend1" }, got);
+		// an about-me text with "age" in it is not taken for the age
+		new IxdalorCallback().OnGetUserCompleteSuccess("{\"aboutMe\":\"my age : 30\",\"nickname\":\"Sam\",\"age\":\"30\"}");
+		Assert.Equal(new[] { "Player", "Friend1", "Sam" }, got);
 	}
 
 	[Fact]
@@ -97,7 +100,8 @@ public class SdkTests
 		dummydataForIDEEditor.IxdalorSocialRequestDispatcherGetFriendsWithGame("");
 		dummydataForIDEEditor.IxdalorSocialRequestDispatcherGetUsers("");
 		new IxdalorCallback().OnGetUsersCompleteSuccess("{Users::}}{start::5}{count::0}{total::9}");
-		Assert.Equal(new[] { "Friend1|Friend2 0/2/2", "Friend1 0/1/1", "Friend1|Friend2 0/2/2", " 5/0/9" }, got);
+		new IxdalorCallback().OnGetUsersCompleteSuccess("{Users::{\"aboutMe\":\"my age : 30\",\"nickname\":\"Sam\",\"age\":\"30\"}}}{start::0}{count::1}{total::1}");
+		Assert.Equal(new[] { "Friend1|Friend2 0/2/2", "Friend1 0/1/1", "Friend1|Friend2 0/2/2", " 5/0/9", "Sam 0/1/1" }, got);
 	}
 
 	[Fact]
@@ -139,6 +143,10 @@ public class SdkTests
 		IxdalorBalanceControl.drawRect = new Rect(5, 7, 0, 0);
 		Assert.Equal(new Rect(5, 57, 300, 100), IxdalorBalanceControl.calcMainRect(new Rect(0, 0, 300, 200)));
 		Assert.Equal(new Rect(80, 7, 150, 50), IxdalorBalanceControl.calcMainRect(new Rect(100, 100, 300, 50)));
+		// at 960x640 the widget is at least 288x96
+		Rect small = new Rect(1, 2, 10, 10);
+		Assert.True(IxdalorBalanceControl.checkValidRect(ref small));
+		Assert.Equal(new Rect(1, 2, 288, 96), small);
 	}
 
 	// a host of the balance widget: it is drawn from OnGUI every frame, as its summary asks

@@ -1,4 +1,5 @@
 // The jobs the title screen leads to, driven by taps on the sprites' screen rects from a new user's start.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -332,6 +333,9 @@ public class TitleTests
 		Paused();
 		CritterEscape.PlayerPowerUpsPurchased = 50;
 		Hats();
+		// however long the screen stood idle, a press's first 0.05 s does not move the cards
+		for (int x = 600; x >= 560; x -= 20) { Engine.SetMouse(x, 320, true); Engine.Frame(); }
+		Assert.Equal(0f, CustomizationMenu.TouchX);
 		Game.Drag(600, 320, 300, 320);
 		Game.Frames(60);
 		Assert.Equal(1f, CustomizationMenu.activePage);
@@ -391,8 +395,39 @@ public class TitleTests
 		Assert.True(Menu("StartMenu", 30));
 		CritterEscape.DisplayMenu("MoreMuckMenu");
 		Game.Frames(2);
+		// the IXDALOR build's title screen lays out its More Muck button
+		CritterEscape.ProductionAPI = CritterEscape.ProductionAPIs.IXDALOR;
 		Game.Key(KeyCode.Escape);
 		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
+		Assert.Equal(0f, StartMenu.ButtonMoreMuck.ScreenPosition.x);
+		Game.NoExceptions();
+	}
+
+	[Fact]
+	public void MoreMuckAdOpensOnATapAndNotOnASwipe()
+	{
+		Title();
+		Engine.InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		CritterEscape.AdDownloadCompleted = CritterEscape.AdImageDownloadCompleted = true;
+		// a downloaded list with no valid entry: a tap finds no ad
+		MoreMuckMenu.ImageURLs = new List<string>();
+		MoreMuckMenu.AdURLs = new List<string>();
+		MoreMuckMenu.Images = new List<Texture2D>();
+		CritterEscape.DisplayMenu("MoreMuckMenu");
+		Game.Frames(10);
+		Game.Tap(480, 320);
+		Game.NoExceptions();
+		MoreMuckMenu.ImageURLs.Add("http://ads.test/1.png");
+		MoreMuckMenu.AdURLs.Add("http://ads.test/1");
+		MoreMuckMenu.Images.Add(new Texture2D(200, 200));
+		Game.Key(KeyCode.Escape);
+		CritterEscape.DisplayMenu("MoreMuckMenu");
+		Game.Frames(10);
+		Rect icon = MoreMuckMenu.Icons[0].ScreenPosition;
+		Game.Drag(icon.x + 10, icon.y + icon.height / 2, icon.x + icon.width - 10, icon.y + icon.height / 2);
+		Assert.False(Logged("OpenURL"));
+		Game.Tap(MoreMuckMenu.Icons[0]);
+		Assert.True(Logged("OpenURL: http://ads.test/1"));
 		Game.NoExceptions();
 	}
 	#endregion

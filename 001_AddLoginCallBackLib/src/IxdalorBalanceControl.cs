@@ -140,11 +140,11 @@ public class IxdalorBalanceControl : MonoBehaviour
 	}
 	
 	public static bool 
-	checkValidRect(Rect rect)
+	checkValidRect(ref Rect rect)
 	{
 			
 		// Minimum height is 6% of height in portrait or 10% of width in landscape, never under 50.
-		// At 1280x720 that is 128, with minimum width 384.
+		// At 1280x720 that is 128, with minimum width 384; a smaller rect is grown to that size.
 		float wSize = Screen.width;
 		float hSize = Screen.height;
 		int minH;

@@ -821,6 +821,7 @@ public class CustomizationMenu : MonoBehaviour
 		
 		//On mouse down
 		if (mouseDownLastFrame == false && mouseDownThisFrame == true) {
+			CustomizationMenu.LastHoldTime = Time.realtimeSinceStartup;
 			mouseHold = new Vector2(aMouseX, aMouseY);
 		    mouseDown = new Vector2(aMouseX, aMouseY);
 		}

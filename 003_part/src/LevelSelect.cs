@@ -387,9 +387,7 @@ public class LevelSelect : MonoBehaviour {
 			// tile.
 			levelPos.x = screenWidthF / GUIAtlas.AspectMod.x * Mathf.Floor(levelIndex / (lImagesW * lImagesH)) + screenWidthF / GUIAtlas.AspectMod.x / 2f + (levelIndex % lImagesW) * 141f - 53f - (lImagesW - 1) / 2f * 141f;
 			// Rows are 112 units apart, and the three rows are centred 50 units below the middle.
-			// The height here is divided by AspectMod.x, but the result is later multiplied by
-			// AspectMod.y.
-			levelPos.y = screenHeightF / GUIAtlas.AspectMod.x / 2f + 50f + (Mathf.Floor((levelIndex % (lImagesW * lImagesH)) / lImagesW) - lImagesH / 2f) * 112f;
+			levelPos.y = screenHeightF / GUIAtlas.AspectMod.y / 2f + 50f + (Mathf.Floor((levelIndex % (lImagesW * lImagesH)) / lImagesW) - lImagesH / 2f) * 112f;
 			
 			if (LevelUnlockedSprites.ContainsKey(levelIndex))
 				LevelUnlockedSprites[levelIndex].ScreenPosition = new Rect(TouchX + levelPos.x * GUIAtlas.AspectMod.x,
@@ -448,8 +446,8 @@ public class LevelSelect : MonoBehaviour {
 		if (lastPage > 1) {
 			for (int i = 0; i <= lastPage; i++) {
 				// Dots are 40 units apart and centred on the screen. Dot i is placed mirrored,
-				// with i = 0 at the right end. The active dot uses the same mirrored formula so
-				// that it sits on top of dot activePage.
+				// with i = 0 at the right end. The dots look alike; the active dot is not
+				// mirrored, so page 0 lights the left end.
 				InactivePageSprites[i].ScreenPosition = new Rect(cx - (i - lastPage * 0.5f) * 40f * GUIAtlas.AspectMod.x - 12f * GUIAtlas.AspectMod.x,
 					cy + 240f * GUIAtlas.AspectY,
 					24f * GUIAtlas.AspectMod.x,

@@ -111,6 +111,8 @@ public class LineDrawer : MonoBehaviour {
 
 		if (Input.touchCount < 2) {
 			if (Input.GetMouseButtonDown(0)) {
+				// A search still running for the last route would write it over the new one.
+				StopAllCoroutines();
 				tPath.Clear();
 				vPath.Clear();
 				Path.Clear();
@@ -326,7 +328,9 @@ public class LineDrawer : MonoBehaviour {
 				}
 			}
 			
-			if (CritterEscape.CurrentChapter != 5) {
+			if (newPath.Count == 0) {
+				// No segment gave a point, so there is no last point to end on.
+			} else if (CritterEscape.CurrentChapter != 5) {
 				// The route always ends at the last searched point, even if it is already present.
 				Path.Add(new Vector3(newPath[newPath.Count - 1].x,1f,newPath[newPath.Count - 1].z));
 			} else {

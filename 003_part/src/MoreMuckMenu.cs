@@ -342,7 +342,7 @@ public class MoreMuckMenu : MonoBehaviour
 				{
 					int e = (int)Mathf.Round(activePage);
 					
-					if (Icons[e].ScreenPosition.Contains(mouseDown))
+					if (Icons.ContainsKey(e) && Icons[e].ScreenPosition.Contains(mouseDown))
 					{
 						if (Icons[e].ScreenPosition.Contains(mouseUp))
 						{
@@ -392,7 +392,7 @@ public class MoreMuckMenu : MonoBehaviour
 			Holding = true;
 			HoldCounter += Time.deltaTime;
 			
-			if (dX > 3.0f)
+			if (Mathf.Abs(dX) > 3.0f)
 			{
 				Tapped = true;
 			}
@@ -456,11 +456,11 @@ public class MoreMuckMenu : MonoBehaviour
 				{
 					if (item.Length > 0)
 					{
-						string[] pairs = item.Split("&&".ToCharArray());
-						if (pairs.Length > 2 && IsWebUrl(pairs[0]) && IsWebUrl(pairs[2]))
+						string[] pairs = item.Split(new string[] { "&&" }, StringSplitOptions.None);
+						if (pairs.Length > 1 && IsWebUrl(pairs[0]) && IsWebUrl(pairs[1]))
 						{
 							ImageURLs.Add(pairs[0]);
-							AdURLs.Add(pairs[2]);
+							AdURLs.Add(pairs[1]);
 						}
 					}
 				}

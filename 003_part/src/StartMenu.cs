@@ -98,6 +98,9 @@ public class StartMenu : MonoBehaviour
         {
             // Under this API the store graphic is given a zero-sized texture rect.
             ButtonStore.TexturePosition = new Rect(0.0f, 0.0f, 0.0f, 0.0f);
+            // Redraw lays out the More Muck button in its place; the atlas has no graphic for it.
+            ButtonMoreMuck = new Sprite(atlasMaterial);
+            SpriteCollection.PushBack(layer, ButtonMoreMuck);
         }
         else
         {

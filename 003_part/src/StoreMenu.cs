@@ -311,7 +311,7 @@ public class StoreMenu: MonoBehaviour
 	{
 	}
 	
-	private void Destroy()
+	private void OnDestroy()
 	{
 		Debug.Log("StoreMenu Instance was destroyed");
 	}
@@ -439,7 +439,8 @@ public class StoreMenu: MonoBehaviour
 	private void DoUpdate()
 	{
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			CritterEscape.DisplayMenu("StartMenu");
+			CritterEscape.DisplayMenu(ReturnToPauseMenu ? "PauseMenu" : ReturnToCustomizationMenu ? "CustomizationMenu" : "StartMenu");
+			ReturnToPauseMenu = ReturnToCustomizationMenu = false;
 			return;
 		}
 		

@@ -13,6 +13,7 @@ public class Trap_TrapDoor : CETrap
 	public bool IsOpen;
 	public bool IsOpening;
 	public bool IsClosing;
+	bool IsTurningOn;
 	List<Transform> Victims;
 
 	IEnumerator TurnOn()
@@ -51,6 +52,7 @@ public class Trap_TrapDoor : CETrap
 
 	void TurnOff()
 	{
+		IsTurningOn = false;
 		Bubbles.emit = false;
 		StartCoroutine("ClosePitTexture");
 		IsOpen = false;
@@ -150,10 +152,10 @@ public class Trap_TrapDoor : CETrap
 
 				if (player != null)
 				{
-					if (!player.DisguiseMode)
+					if (!player.DisguiseMode && !IsTurningOn)
 					{
-						// Each touch by the player starts another TurnOn, so several timers can
-						// run at the same time.
+						// Only the first touch starts the timer; later touches wait for the pit.
+						IsTurningOn = true;
 						StartCoroutine(TurnOn());
 					}
 				}

@@ -28,11 +28,11 @@ namespace BlacklistCallBackLib
 		{	string key = IxdalorDispatcher.UTF8ToUnicode(utf8string);
 			int postCount = key.IndexOf("{start::");
 			// Ids lie between a 2-character prefix and the 2 characters before "{start::". That
-			// span is split on commas, keeping empty fields.
+			// span is split on commas, keeping empty fields; an empty span gives no ids.
 			string id = key.Substring(2, postCount - 2 - 2);
 
 			List<string> idlst  = new List<string>();
-			string[] results = id.Split(',');
+			string[] results = id.Length == 0 ? new string[0] : id.Split(',');
 			foreach(string r in results)
 			{	idlst.Add(r);
 			}

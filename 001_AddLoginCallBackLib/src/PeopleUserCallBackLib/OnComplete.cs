@@ -53,10 +53,10 @@ namespace PeopleUserCallBackLib
 		string
 		userUtilityForUserAge(string key)
 		{
-			// Finds the first "age" and expects its colon 4 characters later. In "age":"20" both
+			// Finds the "age" key and expects its colon 4 characters later. In "age":"20" both
 			// quotes around 20 are removed, giving "age":20. Unquoted values are left as they are.
-			int postCount = key.IndexOf("age");
-			if (postCount < 0) return key;
+			int postCount = key.IndexOf("\"age\":") + 1;
+			if (postCount < 1) return key;
 			if (key[postCount + 4] == ':')
 			{	postCount += 5;
 				if (key[postCount] == '\"') key = key.Remove(postCount, 1);

@@ -162,13 +162,13 @@ namespace PeopleUsersCallBackLib
 
 
         /// <summary>
-        /// Unquotes the first "age" value so it maps as a number, e.g. "age":"25", becomes
-        /// "age":25,. This assumes a quote follows age directly, then a colon.
+        /// Unquotes the first "age" key's value so it maps as a number, e.g. "age":"25", becomes
+        /// "age":25,.
         /// </summary>
         private string userUtilityForUserAge(string key)
         {
-            int i = key.IndexOf("age");
-            if (i < 0)
+            int i = key.IndexOf("\"age\":") + 1;
+            if (i < 1)
             {
                 return key;
             }
