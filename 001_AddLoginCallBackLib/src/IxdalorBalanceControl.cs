@@ -42,14 +42,13 @@ public class IxdalorBalanceControl : MonoBehaviour
 	public static bool
 	AndroidBalanceButton()
 	{
-		bool result = true;
-		result = GUI.Button (drawRect, string.Empty);
+		bool result = GUI.Button (drawRect, string.Empty);
         		
-		GUI.TextArea( new Rect( currencyNamedrawRect.x, currencyNamedrawRect.y, currencyNamedrawRect.width, currencyNamedrawRect.height), koreaCurrencyName);
+		GUI.TextArea( currencyNamedrawRect, koreaCurrencyName);
 		
-		GUI.TextField( new Rect( balancedrawRect.x, balancedrawRect.y, balancedrawRect.width, balancedrawRect.height), valBalance);
+		GUI.TextField( balancedrawRect, valBalance);
 		
-		GUI.Label( new Rect(CoindrawRect.x, CoindrawRect.y, CoindrawRect.width, CoindrawRect.height), string.Empty);
+		GUI.Label( CoindrawRect, string.Empty);
 
 		return result;
 	}
@@ -57,12 +56,11 @@ public class IxdalorBalanceControl : MonoBehaviour
 	public static bool
 	iOSBalanceButton()
 	{
-		bool result = true;
-		result = GUI.Button (drawRect, string.Empty);
-		GUI.TextField ( new Rect( currencyNamedrawRect.x, currencyNamedrawRect.y, currencyNamedrawRect.width, currencyNamedrawRect.height), currencyName );
-		GUI.TextField(new Rect( balancedrawRect.x, balancedrawRect.y, balancedrawRect.width, balancedrawRect.height), valBalance);
+		bool result = GUI.Button (drawRect, string.Empty);
+		GUI.TextField ( currencyNamedrawRect, currencyName );
+		GUI.TextField(balancedrawRect, valBalance);
 		
-		GUI.TextArea( new Rect(CoindrawRect.x, CoindrawRect.y, CoindrawRect.width, CoindrawRect.height), string.Empty );
+		GUI.TextArea( CoindrawRect, string.Empty );
 		return result;
 	}
 	
@@ -94,7 +92,7 @@ public class IxdalorBalanceControl : MonoBehaviour
 		
 		balancedrawRect = calcSubviewRect( subdrawRect, new Rect(12, 22, 75, 20), scalingFactor );
 
-		CoindrawRect = calcSubviewRect( subdrawRect, new Rect( 90, 2, 42, 42), scalingFactor );
+		CoindrawRect = calcSubviewRect( subdrawRect, new Rect( 90, 2, CoiniconSize, CoiniconSize), scalingFactor );
 	}
 	
 	/*! @brief 表示中央位置にmain表示幅を計算
@@ -127,16 +125,13 @@ public class IxdalorBalanceControl : MonoBehaviour
 		int rectX = (int)Math.Floor( (winW - calcW) / 2 );
 		rectX += (int)drawRect.x;
 		
-		Rect result = new Rect( rectX, rectY, calcW, calcH );
-		
-		return result;
+		return new Rect( rectX, rectY, calcW, calcH );
 	}
 	
 	public static Rect calcSubviewRect(Rect mainRect, Rect rect, float ratio)
 	{
 		// Only the offset and size are scaled; mainRect's own position is added unscaled.
-		Rect result = new Rect( mainRect.x + rect.x * ratio, mainRect.y + rect.y * ratio, rect.width * ratio, rect.height * ratio );
-		return result;
+		return new Rect( mainRect.x + rect.x * ratio, mainRect.y + rect.y * ratio, rect.width * ratio, rect.height * ratio );
 	}
 	
 	public static bool 

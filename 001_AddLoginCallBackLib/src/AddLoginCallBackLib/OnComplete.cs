@@ -47,7 +47,7 @@ namespace AddLoginCallBackLib
 		{
 			// No null checks anywhere here. Each Set*CallBack must be called before its event
 			// arrives.
-			onComp((string)key);
+			onComp(key);
 		}
 
 		public

@@ -26,10 +26,10 @@ namespace BlacklistCallBackLib
 		void
 		GetonSuccess(string utf8string)
 		{	string key = IxdalorDispatcher.UTF8ToUnicode(utf8string);
-			int postCount = key.IndexOf("{start::");
+			int pos = key.IndexOf("{start::");
 			// Ids lie between a 2-character prefix and the 2 characters before "{start::". That
 			// span is split on commas, keeping empty fields; an empty span gives no ids.
-			string id = key.Substring(2, postCount - 2 - 2);
+			string id = key.Substring(2, pos - 2 - 2);
 
 			List<string> idlst  = new List<string>();
 			string[] results = id.Length == 0 ? new string[0] : id.Split(',');
@@ -40,42 +40,42 @@ namespace BlacklistCallBackLib
 			IxdalorResult resDt = new IxdalorResult();
 			// Each field is "{name::N}". The 8-character tag is skipped and digits are read up to
 			// '}', with an empty value meaning 0. "{count::20}" gives count 20.
-			postCount += 8;
+			pos += 8;
 
-			int  start = postCount;
-			for( ; postCount < key.Length; postCount++ )
-			{	if ( key[postCount] == '}')
-				{	if(start == postCount)
+			int  start = pos;
+			for( ; pos < key.Length; pos++ )
+			{	if ( key[pos] == '}')
+				{	if(start == pos)
 						resDt.setStart(0);
 					else
-						resDt.setStart(int.Parse( key.Substring(start, postCount - start) ));
+						resDt.setStart(int.Parse( key.Substring(start, pos - start) ));
 					break;
 				}
 
 			}
 
-			postCount = key.IndexOf("{count::") + 8;
+			pos = key.IndexOf("{count::") + 8;
 
-			start = postCount;
-			for( ; postCount < key.Length; postCount++ )
-			{	if ( key[postCount] == '}')
-				{	if(start == postCount)
+			start = pos;
+			for( ; pos < key.Length; pos++ )
+			{	if ( key[pos] == '}')
+				{	if(start == pos)
 						resDt.setCount(0);
 					else
-						resDt.setCount(int.Parse( key.Substring(start, postCount - start) ));
+						resDt.setCount(int.Parse( key.Substring(start, pos - start) ));
 					break;
 				}
 			}
 
-			postCount = key.IndexOf("{total::") + 8;
+			pos = key.IndexOf("{total::") + 8;
 
-			start = postCount;
-			for( ; postCount < key.Length; postCount++ )
-			{	if ( key[postCount] == '}')
-				{	if(start == postCount)
+			start = pos;
+			for( ; pos < key.Length; pos++ )
+			{	if ( key[pos] == '}')
+				{	if(start == pos)
 						resDt.setTotal(0);
 					else
-						resDt.setTotal(int.Parse( key.Substring(start, postCount - start) ));
+						resDt.setTotal(int.Parse( key.Substring(start, pos - start) ));
 					break;
 				}
 			}

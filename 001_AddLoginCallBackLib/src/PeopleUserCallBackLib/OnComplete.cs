@@ -55,14 +55,14 @@ namespace PeopleUserCallBackLib
 		{
 			// Finds the "age" key and expects its colon 4 characters later. In "age":"20" both
 			// quotes around 20 are removed, giving "age":20. Unquoted values are left as they are.
-			int postCount = key.IndexOf("\"age\":") + 1;
-			if (postCount < 1) return key;
-			if (key[postCount + 4] == ':')
-			{	postCount += 5;
-				if (key[postCount] == '\"') key = key.Remove(postCount, 1);
-				for ( ; postCount < key.Length; postCount++ )
-				{	if ( key[postCount] == ',' || key[postCount] == '}' )
-					{	if (key[postCount-1] == '\"') key = key.Remove(postCount - 1, 1);
+			int pos = key.IndexOf("\"age\":") + 1;
+			if (pos < 1) return key;
+			if (key[pos + 4] == ':')
+			{	pos += 5;
+				if (key[pos] == '\"') key = key.Remove(pos, 1);
+				for ( ; pos < key.Length; pos++ )
+				{	if ( key[pos] == ',' || key[pos] == '}' )
+					{	if (key[pos-1] == '\"') key = key.Remove(pos - 1, 1);
 						break;
 					}
 				}

@@ -34,13 +34,13 @@ namespace PeopleUsersCallBackLib
         /// </summary>
         public void GetonSuccess(string utf8string)
         {
-            string unicorndsttext = IxdalorDispatcher.UTF8ToUnicode(utf8string);
+            string unicodeText = IxdalorDispatcher.UTF8ToUnicode(utf8string);
 
-            int start = unicorndsttext.IndexOf("{Users::");
-            int total = unicorndsttext.IndexOf("{start::");
+            int start = unicodeText.IndexOf("{Users::");
+            int pos = unicodeText.IndexOf("{start::");
             // The users section starts 8 characters after "{Users::" and ends 2 characters before
             // "{start::", which drops the characters that close the list.
-            string str = unicorndsttext.Substring(start + 8, total - 2 - (start + 8));
+            string str = unicodeText.Substring(start + 8, pos - 2 - (start + 8));
 
             List<IxdalorUser> users = new List<IxdalorUser>();
             int i, j;
@@ -51,7 +51,7 @@ namespace PeopleUsersCallBackLib
 
             // Users are parsed only when "{start::" sits at index 12 or later; otherwise the list
             // stays empty but the counts are still read.
-            if (total >= 12)
+            if (pos >= 12)
             {
                 // Splits on "},{" and puts back the braces the separator consumed. For
                 // {"a":1},{"b":2} the first piece is {"a":1} (0..7) and the tail from index 9 is
@@ -95,57 +95,57 @@ namespace PeopleUsersCallBackLib
             IxdalorResult result = new IxdalorResult();
 
             //get start value
-            total += 8;
-            int k = total;
-            for (; k < unicorndsttext.Length; k++)
+            pos += 8;
+            int k = pos;
+            for (; k < unicodeText.Length; k++)
             {
-                if (unicorndsttext[k] == '}')
+                if (unicodeText[k] == '}')
                 {
-                    if (k == total)
+                    if (k == pos)
                     {
                         result.setStart(0);
                     }
                     else
                     {
-                        result.setStart(int.Parse(unicorndsttext.Substring(total, k - total)));
+                        result.setStart(int.Parse(unicodeText.Substring(pos, k - pos)));
                     }
                     break;
                 }
             }
 
             //get count value
-            total = unicorndsttext.IndexOf("{count::") + 8;
-            int l = total;
-            for (; l < unicorndsttext.Length; l++)
+            pos = unicodeText.IndexOf("{count::") + 8;
+            int l = pos;
+            for (; l < unicodeText.Length; l++)
             {
-                if (unicorndsttext[l] == '}')
+                if (unicodeText[l] == '}')
                 {
-                    if (l == total)
+                    if (l == pos)
                     {
                         result.setCount(0);
                     }
                     else
                     {
-                        result.setCount(int.Parse(unicorndsttext.Substring(total, l - total)));
+                        result.setCount(int.Parse(unicodeText.Substring(pos, l - pos)));
                     }
                     break;
                 }
             }
 
             //get total value
-            total = unicorndsttext.IndexOf("{total::") + 8;
-            int m = total;
-            for (; m < unicorndsttext.Length; m++)
+            pos = unicodeText.IndexOf("{total::") + 8;
+            int m = pos;
+            for (; m < unicodeText.Length; m++)
             {
-                if (unicorndsttext[m] == '}')
+                if (unicodeText[m] == '}')
                 {
-                    if (m == total)
+                    if (m == pos)
                     {
                         result.setTotal(0);
                     }
                     else
                     {
-                        result.setTotal(int.Parse(unicorndsttext.Substring(total, m - total)));
+                        result.setTotal(int.Parse(unicodeText.Substring(pos, m - pos)));
                     }
                     break;
                 }

@@ -33,10 +33,10 @@ namespace TextdataCreateEntriesCallBackLib
         /// </summary>
         public void GetonSuccess(string utf8string)
         {
-            string unicorndsttext = IxdalorDispatcher.UTF8ToUnicode(utf8string);
-            print("SampleApp; at C# TextdataCreateEntriesCallBackLib:" + unicorndsttext);
+            string unicodeText = IxdalorDispatcher.UTF8ToUnicode(utf8string);
+            print("SampleApp; at C# TextdataCreateEntriesCallBackLib:" + unicodeText);
 
-            IxdalorText text_data = JsonMapper.ToObject<IxdalorText>(unicorndsttext);
+            IxdalorText text_data = JsonMapper.ToObject<IxdalorText>(unicodeText);
             onSuccess(text_data);
         }
         public void GetonError(string key)

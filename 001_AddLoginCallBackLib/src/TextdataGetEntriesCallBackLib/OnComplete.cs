@@ -30,7 +30,7 @@ namespace TextdataGetEntriesCallBackLib
 
         public void GetonSuccess(string utf8string)
         {
-            string unicorndsttext = IxdalorDispatcher.UTF8ToUnicode(utf8string);
+            string unicodeText = IxdalorDispatcher.UTF8ToUnicode(utf8string);
 
             List<IxdalorText> entriesdata = new List<IxdalorText>();
             string tmptext;
@@ -40,22 +40,22 @@ namespace TextdataGetEntriesCallBackLib
             int end = 0;
             // Stops once 8 or fewer characters remain, since a shorter tail is left over rather
             // than parsed as an entry.
-            while (unicorndsttext.Length > 8)
+            while (unicodeText.Length > 8)
             {
-                start = unicorndsttext.IndexOf("entry::");
+                start = unicodeText.IndexOf("entry::");
 
                 // With no tag left, the remaining text is dropped and the list holds what was
                 // parsed so far.
                 if (start < 0)
                     break;
 
-                unicorndsttext = unicorndsttext.Remove(0, 7 + start);
-                end = unicorndsttext.IndexOf("entry::");
+                unicodeText = unicodeText.Remove(0, 7 + start);
+                end = unicodeText.IndexOf("entry::");
 
                 // No further tag means the rest of the text is the last entry.
                 if (end < 0)
                 {
-                    text_data = JsonMapper.ToObject<IxdalorText>(unicorndsttext);
+                    text_data = JsonMapper.ToObject<IxdalorText>(unicodeText);
                     entriesdata.Add(text_data);
                     break;
                 }
@@ -63,10 +63,10 @@ namespace TextdataGetEntriesCallBackLib
                 {
                     // The entry runs up to the next tag; cutting it off leaves that tag first for
                     // the next pass.
-                    tmptext = unicorndsttext.Substring(0, end);
+                    tmptext = unicodeText.Substring(0, end);
                     text_data = JsonMapper.ToObject<IxdalorText>(tmptext);
                     entriesdata.Add(text_data);
-                    unicorndsttext = unicorndsttext.Remove(0, end);
+                    unicodeText = unicodeText.Remove(0, end);
                 }
             }
 
