@@ -192,7 +192,7 @@ public class MoreMuckMenu : MonoBehaviour
 	public static void UpdateIcons()
 	{
 		float width = (float)Screen.width;
-		float w = width * dMod;
+		float spacing = width * dMod;
 		float height = (float)Screen.height;
 		
 		float halfW = width * 0.5f;
@@ -205,18 +205,18 @@ public class MoreMuckMenu : MonoBehaviour
 			TouchX = 0.0f;
 		}
 		
-		if (TouchX < (TotalPages - 1) * w * -1.0f)
+		if (TouchX < (TotalPages - 1) * spacing * -1.0f)
 		{
-			TouchX = (TotalPages - 1) * w * -1.0f;
+			TouchX = (TotalPages - 1) * spacing * -1.0f;
 		}
 
 		if (TotalPages > 0)
 		{
 			for (int e = 0; e < TotalPages; e++)
 			{
-				Icons[e].ScreenPosition = new Rect(TouchX + (w * e) + halfW - Icons[e].TexturePosition.width * _mX * 0.5f, halfH - (Icons[e].TexturePosition.height - 45.0f) * _mY * 0.5f, Icons[e].TexturePosition.width * _mX, Icons[e].TexturePosition.height * _mY);
+				Icons[e].ScreenPosition = new Rect(TouchX + (spacing * e) + halfW - Icons[e].TexturePosition.width * _mX * 0.5f, halfH - (Icons[e].TexturePosition.height - 45.0f) * _mY * 0.5f, Icons[e].TexturePosition.width * _mX, Icons[e].TexturePosition.height * _mY);
 				InactivePages[e].ScreenPosition = new Rect(halfW - (e + 1.0f - TotalPages * 0.5f - 0.5f) * 40.0f * _mX - 12.0f * _mX, halfH + 220.0f * GUIAtlas.AspectY, 24.0f * _mX, 24.0f * _mY);
-				float a = 1.0f - Mathf.Abs((w * e + TouchX) / Screen.width) * 1.5f;
+				float a = 1.0f - Mathf.Abs((spacing * e + TouchX) / Screen.width) * 1.5f;
 				if (a < 0.2f)
 				{
 					a = 0.2f;
@@ -280,29 +280,29 @@ public class MoreMuckMenu : MonoBehaviour
 		
 		mouseDownLastFrame = mouseDownThisFrame;
 		
-		float w = Screen.width * dMod;
+		float spacing = Screen.width * dMod;
 		
-		float distance = Mathf.Abs(TouchX) % w;
+		float distance = Mathf.Abs(TouchX) % spacing;
 		
-		if (distance > w * 0.5f)
+		if (distance > spacing * 0.5f)
 		{
-			distance = w - distance;
+			distance = spacing - distance;
 		}
 		
-		activePage = Mathf.Round(Mathf.Abs(TouchX) / w);
+		activePage = Mathf.Round(Mathf.Abs(TouchX) / spacing);
 
 		if (!Holding)
 		{
 			TouchX -= distance * TouchXAccel * Time.deltaTime * 10.0f;
 			
-			if (TouchX < (TotalPages - 1) * w * -1.0f)
+			if (TouchX < (TotalPages - 1) * spacing * -1.0f)
 			{
-				TouchX = (TotalPages - 1) * w * -1.0f;
+				TouchX = (TotalPages - 1) * spacing * -1.0f;
 			}
 			
 			if (distance < 1.0f)
 			{
-				TouchX = Mathf.Round(TouchX / w) * w;
+				TouchX = Mathf.Round(TouchX / spacing) * spacing;
 			}
 		}
 		
@@ -383,10 +383,10 @@ public class MoreMuckMenu : MonoBehaviour
 				TouchX = 0.0f;
 			}
 			
-			float w = Screen.width * dMod;
-			if (TouchX < (TotalPages - 1) * w * -1.0f)
+			float spacing = Screen.width * dMod;
+			if (TouchX < (TotalPages - 1) * spacing * -1.0f)
 			{
-				TouchX = (TotalPages - 1) * w * -1.0f;
+				TouchX = (TotalPages - 1) * spacing * -1.0f;
 			}
 			
 			Holding = true;
@@ -421,9 +421,9 @@ public class MoreMuckMenu : MonoBehaviour
 			startTime = Time.realtimeSinceStartup;
 		}
 		
-		float HSS = Time.realtimeSinceStartup - startTime;
+		float timeElapsed = Time.realtimeSinceStartup - startTime;
 		
-		if (HSS > 0.1f && !a1)
+		if (timeElapsed > 0.1f && !a1)
 		{
 			a1 = true;
 
