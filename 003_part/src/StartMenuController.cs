@@ -134,13 +134,13 @@ public class StartMenuController : MonoBehaviour {
 			
 			// FinalLevel is the total level count over all zones and chapters, so BuildZoneLibrary
 			// must run first.
-			int t = 0;
-			foreach (ZoneData Data in CritterEscape.Zones) {
-				foreach (ChapterData cData in Data.Chapters) {
-					t += cData.Levels.Count;
+			int levelCount = 0;
+			foreach (ZoneData zData in CritterEscape.Zones) {
+				foreach (ChapterData cData in zData.Chapters) {
+					levelCount += cData.Levels.Count;
 				}
 			}
-			CritterEscape.FinalLevel = t;
+			CritterEscape.FinalLevel = levelCount;
 			
 			CritterEscape.LoadGameData();
 
