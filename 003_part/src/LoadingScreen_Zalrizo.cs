@@ -24,11 +24,11 @@ public class LoadingScreen_Zalrizo : MonoBehaviour {
 		//Init Load Images and Sprites to move to the CritterEscape
 		int mainLayer = SpriteCollection.AddLayer();
 		
-		Material titleMat = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mAboutAtlas_" + CritterEscape.CurrentLanguage) as Material;
+		Material aboutMat = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mAboutAtlas_" + CritterEscape.CurrentLanguage) as Material;
 		
 		#region Menus
 		//Main menu
-		Screen1 = new Sprite(titleMat);
+		Screen1 = new Sprite(aboutMat);
 		SpriteCollection.PushBack(mainLayer, Screen1);
 		Screen1.TexturePosition = new Rect(GUIAtlas.AboutAtlas_GRAPHIC_ZalrizoLogo);
 		#endregion
@@ -50,10 +50,8 @@ public class LoadingScreen_Zalrizo : MonoBehaviour {
 	 */
 	public static void Redraw(int screenWidth, int screenHeight)
 	{
-		float screenWidthF = (float)screenWidth;
-		float screenHeightF = (float)screenHeight;
-		float cx = screenWidthF / 2f;
-		float cy = screenHeightF / 2f;
+		float cx = screenWidth / 2f;
+		float cy = screenHeight / 2f;
 		
 		#region Menus
 		Screen1.ScreenPosition = new Rect(cx - Screen1.TexturePosition.width * 0.5f * GUIAtlas.AspectMod.x,
