@@ -37,7 +37,7 @@ public class AboutPage : MonoBehaviour
 	public static float activePage;
 	#endregion
 	
-	protected bool a1, a2, a3;
+	protected bool introStep1Done, introStep2Done, introStep3Done;
 	protected float startTime;
 	
 	public static float TouchX, TouchXAccel, lastDistance;
@@ -571,9 +571,9 @@ public class AboutPage : MonoBehaviour
 			startTime = Time.realtimeSinceStartup;
 		}
 		float delta = Time.realtimeSinceStartup-startTime;
-		if(delta>0.1f && a1==false)
+		if(delta>0.1f && introStep1Done==false)
 		{
-			a1 = true;
+			introStep1Done = true;
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class MoreMuckMenu : MonoBehaviour
 	
 	public static float activePage = 0.0f;
 	
-	protected bool a1 = false, a2 = false, a3 = false;
+	protected bool introStep1Done = false, introStep2Done = false, introStep3Done = false;
 	
 	public static float TouchX = 0.0f, TouchXAccel, lastDistance;
 	public static bool Holding;
@@ -423,9 +423,9 @@ public class MoreMuckMenu : MonoBehaviour
 		
 		float timeElapsed = Time.realtimeSinceStartup - startTime;
 		
-		if (timeElapsed > 0.1f && !a1)
+		if (timeElapsed > 0.1f && !introStep1Done)
 		{
-			a1 = true;
+			introStep1Done = true;
 
 			this.StartCoroutine("GetAdList");
 
