@@ -1838,14 +1838,14 @@ public partial class CritterEscape : MonoBehaviour
 			   			IsPreLevel = true;
 				   	}
 					
-					// tmpVar is the level's position counted from the start of the chapter,
-					// chapter 1 being levels 1 to 36. With CurrentChapter 2 and level 49 it is 49
+					// levelPastChapterEnd counts the level from the end of the chapter, chapter 1
+					// ending at level 36. With CurrentChapter 2 and level 49 it is 49
 					// - 72 = -23, and (-23 - 1) % 12 is 0 in C#, which triggers a transition.
-					int tmpVar = CurrentLevel - (CurrentChapter * 36);
+					int levelPastChapterEnd = CurrentLevel - (CurrentChapter * 36);
 					// The transition plays on every twelfth level; LevelNeedsTransition is cleared
 					// before the transition scene so calling LoadLevel again from it loads the
 					// level itself.
-					if((tmpVar - 1) % 12 == 0 && LevelNeedsTransition == true)
+					if((levelPastChapterEnd - 1) % 12 == 0 && LevelNeedsTransition == true)
 					{
 						MotionComicId = 0;
 						LevelNeedsTransition = false;
@@ -1878,14 +1878,14 @@ public partial class CritterEscape : MonoBehaviour
 			CurrentLevel++;
 			
 			// If Still In Chapter, Go To Next Level
-			int tmpVar = CurrentLevel - (CurrentChapter * 36);
+			int levelPastChapterEnd = CurrentLevel - (CurrentChapter * 36);
 			
 			if(CurrentLevel <= 109)
 			{
-				// tmpVar is 1 only just past the chapter's last level; e.g. chapter 1, level 37
-				// gives 37 - 36 = 1, so the chapter advances and the player returns to chapter
-				// select.
-				if(tmpVar != 1)
+				// levelPastChapterEnd is 1 only just past the chapter's last level; e.g. chapter
+				// 1, level 37 gives 37 - 36 = 1, so the chapter advances and the player returns
+				// to chapter select.
+				if(levelPastChapterEnd != 1)
 				{
 					LevelData["L" + CurrentLevel]["L"] = 1;
 					LoadLevel(CurrentLevel);
@@ -2096,14 +2096,14 @@ public partial class CritterEscape : MonoBehaviour
 					// Heroic counts only the net number saved; e.g. 4 rescued and 1 lost gives 3,
 					// which passes only if 3 critters were trapped. A net of zero or less adds
 					// nothing to CrittersRescued.
-					int tmpRes = RescuedCritters - LostCritters;
-					if(tmpRes > 0)
+					int netRescued = RescuedCritters - LostCritters;
+					if(netRescued > 0)
 					{
-						if(tmpRes == TrappedCritters)
+						if(netRescued == TrappedCritters)
 						{
 							achievementQty++;
 						}
-						CrittersRescued += tmpRes;
+						CrittersRescued += netRescued;
 						CheckForCrystalAchievement("CrittersRescued", CrittersRescued);
 					}
 					break;
