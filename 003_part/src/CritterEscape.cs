@@ -2123,14 +2123,12 @@ public partial class CritterEscape : MonoBehaviour
 					break;
 				}
 				
-				ChapterData cd = Zones[CurrentZone].Chapters[CurrentChapter];
-				
 				if(achievementQty > 1)
 				{
 					GotAchievement = true;
 					// Index is compared as text, so this is chapters 1 to 3 only; events from
 					// training, bonus and Grassy Hill are left out.
-					if(cd.Index.ToString() != "4" && cd.Index.ToString() != "0" && cd.Index.ToString() != "5")
+					if(cData.Index.ToString() != "4" && cData.Index.ToString() != "0" && cData.Index.ToString() != "5")
 					{
 						TrackEvent("Challenges Completed",false);
 					}
@@ -2139,7 +2137,7 @@ public partial class CritterEscape : MonoBehaviour
 				if(FoundHiddenItem)
 				{
 					achievementQty++;
-					if(cd.Index.ToString() != "4" && cd.Index.ToString() != "0" && cd.Index.ToString() != "5")
+					if(cData.Index.ToString() != "4" && cData.Index.ToString() != "0" && cData.Index.ToString() != "5")
 					{
 						TrackEvent("Crystals Found",false);
 					}
@@ -2171,9 +2169,8 @@ public partial class CritterEscape : MonoBehaviour
 				// and marks L108 unlocked again.
 				if(acCount >= (25 * nextGHPort))
 				{
-					int nIdx = 108 + nextGHPort;
 		            UnlockedBonusLevel = true;
-					LevelData["L" + (nIdx)]["L"] = 1;
+					LevelData["L" + (108 + nextGHPort)]["L"] = 1;
 				}
 				
 				// Check if offer or chapter one should be unlocked
