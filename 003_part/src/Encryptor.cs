@@ -13,7 +13,7 @@ public class Encryptor
     {
         // Block and key sizes follow the arrays given, so the IV length sets the block size; a
         // 16-byte IV gives 128-bit blocks.
-        var rijndaelManaged = new RijndaelManaged
+        this.CryptoProvider = new RijndaelManaged
             {
                 BlockSize = iv.Length * 8,
                 KeySize = key.Length * 8,
@@ -22,8 +22,6 @@ public class Encryptor
                 Mode = CipherMode.CBC,
                 Padding = PaddingMode.PKCS7
             };
-
-            this.CryptoProvider = rijndaelManaged;
     }
 
     /// <summary>
