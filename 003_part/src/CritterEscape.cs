@@ -103,7 +103,7 @@ public partial class CritterEscape : MonoBehaviour
 		public static float TotalDistanceTraveled = 0;
 		public static int LastLevelPlayed = 0;
 		public static float TimeAlarmActive = 0;
-		public static float TimeSinceLoad = 0;
+		public static float SessionStartTime = 0;
 		public static int MediaID = 0;
 		public static float PrologueTooltipActiveTime = 0;
 		public static bool IsMediaCutscene;
@@ -2218,9 +2218,9 @@ public partial class CritterEscape : MonoBehaviour
 		}
 	
 		/// <summary>
-		/// Adds up the unlock flags of every level in LevelData, not the completion flags.
+		/// Adds up the unlock flags of every level in LevelData.
 		/// </summary>
-		public static int GetCompletedCount()
+		public static int GetUnlockedCount()
 		{
 			int lCount = 0;
 			foreach(KeyValuePair<string, Dictionary<string,int>> entry in LevelData)
@@ -2437,7 +2437,7 @@ public partial class CritterEscape : MonoBehaviour
 		{
 			CritterEscape.SaveGameData();
 			
-			TrackEvent("Time Logged In App",(Time.time - TimeSinceLoad),true);
+			TrackEvent("Time Logged In App",(Time.time - SessionStartTime),true);
 			
 			TrackEvent("Levels Completed Per Session",LevelsCompletedThisSession,true);
 			TrackEvent("Levels Failed Per Session",LevelsFailedThisSession,true);
@@ -2456,11 +2456,11 @@ public partial class CritterEscape : MonoBehaviour
 			if(paused)
 			{
 				CritterEscape.SaveGameData();
-				TrackEvent("Time Logged In App",(Time.time - TimeSinceLoad),true);
+				TrackEvent("Time Logged In App",(Time.time - SessionStartTime),true);
 			}
 			else
 			{
-				TimeSinceLoad = Time.time;
+				SessionStartTime = Time.time;
 			}
 		}
 	
@@ -2470,7 +2470,7 @@ public partial class CritterEscape : MonoBehaviour
 		{
 			Time.timeScale = 1;
 			// Starts the session clock used by "Time Logged In App".
-			TimeSinceLoad = Time.time;
+			SessionStartTime = Time.time;
 			
 			CrystalAchievmentUpdateList = new Dictionary<string, int>();
 			
