@@ -216,7 +216,7 @@ public class LineDrawer : MonoBehaviour {
 		}
 		DebugCubes.Clear();
 		foreach (Vector3 v in path) {
-			GameObject go = (GameObject)GameObject.CreatePrimitive(PrimitiveType.Cube);
+			GameObject go = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			go.transform.position = v;
 			DebugCubes.Add(go);
 		}
@@ -316,8 +316,7 @@ public class LineDrawer : MonoBehaviour {
 				// units, the rest of the route is cut off. The last two points are outside the
 				// loop.
 				for (int i = 1; i < Path.Count - 2; i++) {
-					Vector3 a = Path[i-1] - Path[i];
-					float d = a.sqrMagnitude;
+					float d = (Path[i-1] - Path[i]).sqrMagnitude;
 					if (d < 4f * 4f) {
 						Path.RemoveAt(i--);
 					}
