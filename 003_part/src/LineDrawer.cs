@@ -491,9 +491,8 @@ public class LineDrawer : MonoBehaviour {
 	
 	public bool CheckLineOfSight(Vector3 from, Vector3 to) 
 	{
-		// & 31 keeps the shift inside the 32 bits of a layer mask.
 		int mask =  1 << REGame.CollisionLayer;
-		mask    |= 1 << (REGame.StaticObjectsLayer & 31);
+		mask    |= 1 << REGame.StaticObjectsLayer;
 		return Physics.Linecast (from, to, mask);
 	}
 	
@@ -514,7 +513,7 @@ public class LineDrawer : MonoBehaviour {
 		Vector3 originRight = origin - offset * CritterEscape.Player.CachedCollider.bounds.size.x * 0.5f;
 
 		int mask =  1 << REGame.CollisionLayer;
-		mask    |= 1 << (REGame.StaticObjectsLayer & 31);
+		mask    |= 1 << REGame.StaticObjectsLayer;
 
 		if (Physics.Linecast (originRight, to, mask) || Physics.Linecast (originLeft, to, mask)){
 			return true;
