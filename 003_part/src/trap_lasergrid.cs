@@ -17,9 +17,6 @@ public class Trap_LaserGrid : CETrap
     /// cleared on the first TurnOn.
     /// </summary>
     bool forceRender;
-    public Trap_LaserGrid()
-    {
-    }
 
     IEnumerator TurnOn()
     {
@@ -43,9 +40,9 @@ public class Trap_LaserGrid : CETrap
         {
             // Two grids that list each other keep passing the signal back and forth, each lit for
             // its own Duration.
-            foreach (Trap_LaserGrid go in Conductors)
+            foreach (Trap_LaserGrid conductor in Conductors)
             {
-                go.Activate(gameObject);
+                conductor.Activate(gameObject);
             }
 
             TurnOff();
