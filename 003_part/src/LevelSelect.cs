@@ -81,8 +81,8 @@ public class LevelSelect : MonoBehaviour {
 		LevelTextSprites = new Dictionary<int, TextLabel>();
 		InactivePageSprites = new Dictionary<int, Sprite>();
 		
-		Zone = (ZoneData)CritterEscape.Zones[CritterEscape.CurrentZone];
-		Chapter = (ChapterData)Zone.Chapters[CritterEscape.CurrentChapter];
+		Zone = CritterEscape.Zones[CritterEscape.CurrentZone];
+		Chapter = Zone.Chapters[CritterEscape.CurrentChapter];
 		
 		// Number of the last page, zero-based, with twelve tiles per page. For example, 30 levels
 		// give ceil(30 / 12) - 1 = 2, so pages 0 to 2; an empty chapter gives -1.
@@ -96,7 +96,7 @@ public class LevelSelect : MonoBehaviour {
 		Name = new Sprite(titleMat);
 		SpriteCollection.PushBack(mainLayer, Name);
 		
-		Name.TexturePosition = new Rect((Rect)Chapter.guiTextRect);
+		Name.TexturePosition = new Rect(Chapter.guiTextRect);
 		#endregion
 		
 		#region Lists
@@ -510,7 +510,7 @@ public class LevelSelect : MonoBehaviour {
 	 */
 	void DoUpdate ()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape)) { CritterEscape.DisplayMenu("ChapterSelect");; return;}
+		if (Input.GetKeyDown(KeyCode.Escape)) { CritterEscape.DisplayMenu("ChapterSelect"); return;}
 		if (Input.GetKeyDown(KeyCode.Menu)) { return;}
 		#region Mouse Input
 		mouseDownThisFrame = Input.GetKey(KeyCode.Mouse0);
