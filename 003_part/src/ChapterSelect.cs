@@ -106,7 +106,7 @@ public class ChapterSelect : MonoBehaviour
 	public static int Setup ()
 	{
 		//	Load background
-		Material		mLevelAtlas			= Resources.Load("GUI/Materials/Backgrounds/mWelkTowerBG") as Material;
+		Material		mBackgroundMaterial	= Resources.Load("GUI/Materials/Backgrounds/mWelkTowerBG") as Material;
         Material		mChapterAtlas		= Resources.Load("GUI/Materials/Generic/mChapterAtlas") as Material;
 		Material		mLiteAtlas			= Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mLiteAtlas_" + CritterEscape.CurrentLanguage) as Material;
 		mTitleAtlas			= Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mTitleAtlas_" + CritterEscape.CurrentLanguage) as Material;
@@ -138,7 +138,7 @@ public class ChapterSelect : MonoBehaviour
 		// caller can manage the whole screen as one unit.
 		foreach (ZoneData os in CritterEscape.Zones)	{		
 			//	We have one background per zone
-			Sprite backdrop = new Sprite(mLevelAtlas);
+			Sprite backdrop = new Sprite(mBackgroundMaterial);
 			
 			SpriteCollection.PushBack(layer, backdrop);
 			
@@ -383,10 +383,10 @@ public class ChapterSelect : MonoBehaviour
 					} else {
 						int chapterTotal = 0;
 						
-						foreach (LevelData lo in ou.Levels) {
+						foreach (LevelData level in ou.Levels) {
 							// Level data keys are 1-based: a level with Index 0 is stored under
 							// "L1". Each level contributes its "A" value, out of a maximum of 3.
-							chapterTotal += CritterEscape.LevelData["L" + (lo.Index + 1)]["A"];
+							chapterTotal += CritterEscape.LevelData["L" + (level.Index + 1)]["A"];
 						}
 						
 						counter.SetText(chapterTotal.ToString() + "/" + (ou.Levels.Count * 3).ToString());
@@ -690,7 +690,7 @@ public class ChapterSelect : MonoBehaviour
 		activeChapter = Mathf.Floor(Mathf.Abs(TouchX)/Screen.width);
 		
 		int cCount = 0;
-		int l = 0;
+		int zoneIndex = 0;
 		
 		foreach (ZoneData os in CritterEscape.Zones)	{
 			cCount += os.Chapters.Count;
@@ -698,12 +698,12 @@ public class ChapterSelect : MonoBehaviour
 			// The zone is the first one whose running chapter count exceeds activeChapter. If no
 			// zone qualifies, activeZone stays 0.
 			if (cCount > activeChapter) {
-				l = os.Index;
+				zoneIndex = os.Index;
 				break;
 			}
 		}
 		
-		activeZone = l;
+		activeZone = zoneIndex;
 		
 		if (!Holding) {
 			// This is an exponential ease. Each frame moves TouchX by five times the remaining
@@ -728,7 +728,7 @@ public class ChapterSelect : MonoBehaviour
 	
 	public void DoClick ()
 	{
-		float x = (float)Input.mousePosition.x;
+		float x = Input.mousePosition.x;
 		// Unity's mouse Y points up. It is flipped here to match the top-left-origin rectangles
 		// used by ScreenPosition.
 		float y = (float)Screen.height - Input.mousePosition.y;
