@@ -298,8 +298,8 @@ public class CustomizationMenu : MonoBehaviour
 		float CenterX = ScreenX * 0.5f;	
 		float CenterY = ScreenY * 0.5f;
 		
-		float ModX = (float)GUIAtlas.AspectMod.x;
-		float ModY = (float)GUIAtlas.AspectMod.y;
+		float ModX = GUIAtlas.AspectMod.x;
+		float ModY = GUIAtlas.AspectMod.y;
 		
 		BG.ScreenPosition = new Rect(0, 0, screenWidth, screenHeight);
 		LoadingBG.ScreenPosition = new Rect(0, 0, screenWidth, screenHeight);
@@ -357,8 +357,8 @@ public class CustomizationMenu : MonoBehaviour
 		float CenterX = screenX * 0.5f;	
 		float CenterY = screenY * 0.5f;
 		
-		float ModX = (float)GUIAtlas.AspectMod.x;
-		float ModY = (float)GUIAtlas.AspectMod.y;
+		float ModX = GUIAtlas.AspectMod.x;
+		float ModY = GUIAtlas.AspectMod.y;
 		
 		int setCounter = 0;
 		float yOffset = 35;
@@ -1031,8 +1031,8 @@ public class CustomizationMenu : MonoBehaviour
 		float CenterX = screenX * 0.5f;	
 		float CenterY = screenY * 0.5f;
 		
-		float ModX = (float)GUIAtlas.AspectMod.x;
-		float ModY = (float)GUIAtlas.AspectMod.y;
+		float ModX = GUIAtlas.AspectMod.x;
+		float ModY = GUIAtlas.AspectMod.y;
 		
 		LoadingBG.Alpha = 0.85f;
 		
