@@ -194,32 +194,32 @@ public class CustomizationMenu : MonoBehaviour
 			
 			orderComment += kvp + ", ";
 			
-			Sprite Sprite5 = new Sprite(mCustomizationAtlas);
-			SpriteCollection.PushBack(layer, Sprite5);
-			Sprite5.TexturePosition = CustomizationMenu.GetContainerRectForCustomization(kvp);
-			Sprite5.Scale = 1.15f;
-			Containers.Add(kvp, Sprite5);
+			Sprite container = new Sprite(mCustomizationAtlas);
+			SpriteCollection.PushBack(layer, container);
+			container.TexturePosition = CustomizationMenu.GetContainerRectForCustomization(kvp);
+			container.Scale = 1.15f;
+			Containers.Add(kvp, container);
 			
-			Sprite Sprite2 = new Sprite(mCustomizationAtlas);
-			SpriteCollection.PushBack(layer, Sprite2);
-			Sprite2.TexturePosition = CustomizationMenu.GetLogoRectForCustomization(kvp);
-			Sprite2.Scale = 1.15f;
-			Logos.Add(kvp, Sprite2);
+			Sprite logo = new Sprite(mCustomizationAtlas);
+			SpriteCollection.PushBack(layer, logo);
+			logo.TexturePosition = CustomizationMenu.GetLogoRectForCustomization(kvp);
+			logo.Scale = 1.15f;
+			Logos.Add(kvp, logo);
 			
-			Sprite Sprite8 = new Sprite(mCustomizationAtlas);
-			SpriteCollection.PushBack(layer, Sprite8);
-			Sprite8.TexturePosition = CustomizationMenu.GetTypeRectForCustomization(kvp);
-			TypeIcons.Add(kvp, Sprite8);
+			Sprite typeIcon = new Sprite(mCustomizationAtlas);
+			SpriteCollection.PushBack(layer, typeIcon);
+			typeIcon.TexturePosition = CustomizationMenu.GetTypeRectForCustomization(kvp);
+			TypeIcons.Add(kvp, typeIcon);
 			
-			Sprite Sprite12 = new Sprite(mCustomizationAtlas);
-			SpriteCollection.PushBack(layer, Sprite12);
-			Sprite12.TexturePosition = CustomizationMenu.GetTitleRectForCustomization(kvp);
-			Titles.Add(kvp, Sprite12);
+			Sprite title = new Sprite(mCustomizationAtlas);
+			SpriteCollection.PushBack(layer, title);
+			title.TexturePosition = CustomizationMenu.GetTitleRectForCustomization(kvp);
+			Titles.Add(kvp, title);
 			
-			Sprite Sprite13 = new Sprite(mCustomizationAtlas);
-			SpriteCollection.PushBack(layer, Sprite13);
-			Sprite13.TexturePosition = CustomizationMenu.GetDescriptionRectForCustomization(kvp);
-			Descriptions.Add(kvp, Sprite13);
+			Sprite description = new Sprite(mCustomizationAtlas);
+			SpriteCollection.PushBack(layer, description);
+			description.TexturePosition = CustomizationMenu.GetDescriptionRectForCustomization(kvp);
+			Descriptions.Add(kvp, description);
 			
 			Sprite PriceBG = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, PriceBG);
@@ -238,7 +238,7 @@ public class CustomizationMenu : MonoBehaviour
 					PriceBG.Alpha = 0;
 					Price.SetAlpha(0);
 				}else{
-					Sprite2.Alpha = 0.45f;
+					logo.Alpha = 0.45f;
 				}
 			}
 		}
