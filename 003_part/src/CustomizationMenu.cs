@@ -183,58 +183,58 @@ public class CustomizationMenu : MonoBehaviour
 		
 		string orderComment = "Hat Order: [ ";
 		int orderCounter = 0;
-		foreach(int kvp in OrderedSet){
+		foreach(int hatId in OrderedSet){
 			// Opens the carousel on the equipped hat. The index counts from 0 in OrderedSet order,
 			// so the page depends on ownership rather than on the id.
-			if(CustomizationMenu.GetNameForHatId(kvp) == CritterEscape.ActiveHat){
+			if(CustomizationMenu.GetNameForHatId(hatId) == CritterEscape.ActiveHat){
 				activePage = orderCounter;
 			}
 			orderCounter++;
 			
 			
-			orderComment += kvp + ", ";
+			orderComment += hatId + ", ";
 			
 			Sprite container = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, container);
-			container.TexturePosition = CustomizationMenu.GetContainerRectForCustomization(kvp);
+			container.TexturePosition = CustomizationMenu.GetContainerRectForCustomization(hatId);
 			container.Scale = 1.15f;
-			Containers.Add(kvp, container);
+			Containers.Add(hatId, container);
 			
 			Sprite logo = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, logo);
-			logo.TexturePosition = CustomizationMenu.GetLogoRectForCustomization(kvp);
+			logo.TexturePosition = CustomizationMenu.GetLogoRectForCustomization(hatId);
 			logo.Scale = 1.15f;
-			Logos.Add(kvp, logo);
+			Logos.Add(hatId, logo);
 			
 			Sprite typeIcon = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, typeIcon);
-			typeIcon.TexturePosition = CustomizationMenu.GetTypeRectForCustomization(kvp);
-			TypeIcons.Add(kvp, typeIcon);
+			typeIcon.TexturePosition = CustomizationMenu.GetTypeRectForCustomization(hatId);
+			TypeIcons.Add(hatId, typeIcon);
 			
 			Sprite title = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, title);
-			title.TexturePosition = CustomizationMenu.GetTitleRectForCustomization(kvp);
-			Titles.Add(kvp, title);
+			title.TexturePosition = CustomizationMenu.GetTitleRectForCustomization(hatId);
+			Titles.Add(hatId, title);
 			
 			Sprite description = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, description);
-			description.TexturePosition = CustomizationMenu.GetDescriptionRectForCustomization(kvp);
-			Descriptions.Add(kvp, description);
+			description.TexturePosition = CustomizationMenu.GetDescriptionRectForCustomization(hatId);
+			Descriptions.Add(hatId, description);
 			
 			Sprite PriceBG = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, PriceBG);
 			PriceBG.TexturePosition = new Rect(GUIAtlas.CustomizationAtlas_GRAPHIC_CurrencyContainerSmall);
-			PriceContainers.Add(kvp, PriceBG);
+			PriceContainers.Add(hatId, PriceBG);
 			
 			TextLabel Price = new TextLabel(layer, mCustomizationAtlas, GUIAtlas.CustomizationAtlas_NUMBERS_CurrencyFont);
 			Price.Kerning = -2;
-			Price.SetText("" + CustomizationMenu.GetPriceForListing(kvp));
-			Prices.Add(kvp, Price);
+			Price.SetText("" + CustomizationMenu.GetPriceForListing(hatId));
+			Prices.Add(hatId, Price);
 			
 			// 999 has no prefs entry, so it keeps full logo alpha and a visible price. Owned hats
 			// hide their price, and locked hats get a dimmed logo.
-			if(kvp != 999){
-				if(PlayerPrefs.GetInt("HAT" + kvp) == 1){
+			if(hatId != 999){
+				if(PlayerPrefs.GetInt("HAT" + hatId) == 1){
 					PriceBG.Alpha = 0;
 					Price.SetAlpha(0);
 				}else{
@@ -365,59 +365,59 @@ public class CustomizationMenu : MonoBehaviour
 		
 		
 		
-		foreach(int kvp in OrderedSet)
+		foreach(int hatId in OrderedSet)
 		{
 			float set = TouchX + offsetDistance * setCounter;
 			setCounter++;
 			
-			Containers[kvp].ScreenPosition = new Rect(
-				set + CenterX - Containers[kvp].TexturePosition.width * ModX * 0.5f, 
-				CenterY - (Containers[kvp].TexturePosition.height * 0.5f + yOffset) * ModY, 
-				Containers[kvp].TexturePosition.width * ModX,
-				Containers[kvp].TexturePosition.height * ModY
+			Containers[hatId].ScreenPosition = new Rect(
+				set + CenterX - Containers[hatId].TexturePosition.width * ModX * 0.5f, 
+				CenterY - (Containers[hatId].TexturePosition.height * 0.5f + yOffset) * ModY, 
+				Containers[hatId].TexturePosition.width * ModX,
+				Containers[hatId].TexturePosition.height * ModY
 				);
 			
-			Prices[kvp].SetPosition(new Rect(
-				set + CenterX - Prices[kvp].TotalWidth * 0.5f * ModX, 
-				CenterY - (Prices[kvp].TotalHeight * 0.5f + yOffset - 98) * ModY, 
+			Prices[hatId].SetPosition(new Rect(
+				set + CenterX - Prices[hatId].TotalWidth * 0.5f * ModX, 
+				CenterY - (Prices[hatId].TotalHeight * 0.5f + yOffset - 98) * ModY, 
 				0,
 				0
 				));
-			PriceContainers[kvp].ScreenPosition = new Rect(
-				set + CenterX - PriceContainers[kvp].TexturePosition.width * ModX * 0.5f, 
-				CenterY - (PriceContainers[kvp].TexturePosition.height * 0.5f + yOffset - 98) * ModY, 
-				PriceContainers[kvp].TexturePosition.width * ModX,
-				PriceContainers[kvp].TexturePosition.height * ModY
+			PriceContainers[hatId].ScreenPosition = new Rect(
+				set + CenterX - PriceContainers[hatId].TexturePosition.width * ModX * 0.5f, 
+				CenterY - (PriceContainers[hatId].TexturePosition.height * 0.5f + yOffset - 98) * ModY, 
+				PriceContainers[hatId].TexturePosition.width * ModX,
+				PriceContainers[hatId].TexturePosition.height * ModY
 				);
 			
-			Logos[kvp].ScreenPosition = new Rect(
-				set + CenterX - Logos[kvp].TexturePosition.width * ModX * 0.5f, 
-				CenterY - (Logos[kvp].TexturePosition.height * 0.5f - 2 + yOffset) * ModY, 
-				Logos[kvp].TexturePosition.width * ModX,
-				Logos[kvp].TexturePosition.height * ModY
+			Logos[hatId].ScreenPosition = new Rect(
+				set + CenterX - Logos[hatId].TexturePosition.width * ModX * 0.5f, 
+				CenterY - (Logos[hatId].TexturePosition.height * 0.5f - 2 + yOffset) * ModY, 
+				Logos[hatId].TexturePosition.width * ModX,
+				Logos[hatId].TexturePosition.height * ModY
 				);
-			TypeIcons[kvp].ScreenPosition = new Rect(
-				set + CenterX - (TypeIcons[kvp].TexturePosition.width * 0.5f - 83) * ModX, 
-				CenterY - (TypeIcons[kvp].TexturePosition.height * 0.5f + 70 + yOffset) * ModY, 
-				TypeIcons[kvp].TexturePosition.width * ModX,
-				TypeIcons[kvp].TexturePosition.height * ModY
+			TypeIcons[hatId].ScreenPosition = new Rect(
+				set + CenterX - (TypeIcons[hatId].TexturePosition.width * 0.5f - 83) * ModX, 
+				CenterY - (TypeIcons[hatId].TexturePosition.height * 0.5f + 70 + yOffset) * ModY, 
+				TypeIcons[hatId].TexturePosition.width * ModX,
+				TypeIcons[hatId].TexturePosition.height * ModY
 				);
-			Titles[kvp].ScreenPosition = new Rect(
-				set + CenterX - Titles[kvp].TexturePosition.width * ModX * 0.5f, 
-				CenterY - (Titles[kvp].TexturePosition.height * 0.5f + yOffset + 102) * ModY, 
-				Titles[kvp].TexturePosition.width * ModX,
-				Titles[kvp].TexturePosition.height * ModY
+			Titles[hatId].ScreenPosition = new Rect(
+				set + CenterX - Titles[hatId].TexturePosition.width * ModX * 0.5f, 
+				CenterY - (Titles[hatId].TexturePosition.height * 0.5f + yOffset + 102) * ModY, 
+				Titles[hatId].TexturePosition.width * ModX,
+				Titles[hatId].TexturePosition.height * ModY
 				);
-			Descriptions[kvp].ScreenPosition = new Rect(
-				set + CenterX - Descriptions[kvp].TexturePosition.width * ModX * 0.5f, 
-				CenterY - (Descriptions[kvp].TexturePosition.height * 0.5f + yOffset - 163) * ModY, 
-				Descriptions[kvp].TexturePosition.width * ModX,
-				Descriptions[kvp].TexturePosition.height * ModY
+			Descriptions[hatId].ScreenPosition = new Rect(
+				set + CenterX - Descriptions[hatId].TexturePosition.width * ModX * 0.5f, 
+				CenterY - (Descriptions[hatId].TexturePosition.height * 0.5f + yOffset - 163) * ModY, 
+				Descriptions[hatId].TexturePosition.width * ModX,
+				Descriptions[hatId].TexturePosition.height * ModY
 				);
 			
 			// The equipped border follows the card of the active hat. If no card matches, it keeps
 			// its last position.
-			if(CritterEscape.ActiveHat == CustomizationMenu.GetNameForHatId(kvp)){
+			if(CritterEscape.ActiveHat == CustomizationMenu.GetNameForHatId(hatId)){
 				EquippedBorder.ScreenPosition = new Rect(
 					set + CenterX - EquippedBorder.TexturePosition.width * ModX * 0.5f, 
 					CenterY - (EquippedBorder.TexturePosition.height * 0.5f + yOffset) * ModY, 
