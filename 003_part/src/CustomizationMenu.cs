@@ -736,24 +736,24 @@ public class CustomizationMenu : MonoBehaviour
 		
 		mouseDownLastFrame = mouseDownThisFrame;
 		
-		float screenWidth = Screen.width * CustomizationMenu.dMod;
+		float pageWidth = Screen.width * CustomizationMenu.dMod;
 		// Distance past the last page boundary. C# % keeps the dividend's sign, so when TouchX is
 		// dragged above 0 this is negative and pulls back toward the first card. Example: TouchX
 		// -650 with a 300 px page gives 50.
-		float tDistance = (-CustomizationMenu.TouchX % screenWidth);
+		float tDistance = (-CustomizationMenu.TouchX % pageWidth);
 		
 		// After a left drag, passing 20% of a page commits to the next page: with a 300 px page, a
 		// 100 px offset becomes -200. The TouchX bound stops this past the last page.
-		if(tDistance > screenWidth * 0.2f && TouchXAccel > 0 && TouchX > (TotalPages-1)*-screenWidth){
-			tDistance = (screenWidth - tDistance) * -1;
+		if(tDistance > pageWidth * 0.2f && TouchXAccel > 0 && TouchX > (TotalPages-1)*-pageWidth){
+			tDistance = (pageWidth - tDistance) * -1;
 		}
 		// After a right drag, within the last 20% of a page it snaps forward to the nearer
 		// boundary. Example: 280 becomes -20.
-		if(tDistance > screenWidth * 0.8f && TouchXAccel < 0){
-			tDistance = (screenWidth - tDistance) * -1;
+		if(tDistance > pageWidth * 0.8f && TouchXAccel < 0){
+			tDistance = (pageWidth - tDistance) * -1;
 		}
 		
-		CustomizationMenu.activePage = Mathf.Round(Mathf.Abs(CustomizationMenu.TouchX)/screenWidth);
+		CustomizationMenu.activePage = Mathf.Round(Mathf.Abs(CustomizationMenu.TouchX)/pageWidth);
 		if(!CustomizationMenu.Holding){
 			// When not held, TouchX eases toward the target by 5 times the gap per second of real
 			// time.
@@ -761,7 +761,7 @@ public class CustomizationMenu : MonoBehaviour
 			
 			// Once within a pixel, it snaps exactly onto the page multiple so the easing stops.
 			if(Mathf.Abs(tDistance) < 1){
-				CustomizationMenu.TouchX = Mathf.Round(CustomizationMenu.TouchX / screenWidth) * screenWidth;
+				CustomizationMenu.TouchX = Mathf.Round(CustomizationMenu.TouchX / pageWidth) * pageWidth;
 			}
 		}
 		// Cards are re-laid out only while dragging or while the snap is still moving.
@@ -790,18 +790,18 @@ public class CustomizationMenu : MonoBehaviour
 				// A press must last more than 0.05 s before it scrolls, so short taps do not nudge
 				// the carousel.
 				if(CustomizationMenu.HoldCounter > 0.05f){
-					float screenWidth = Screen.width * CustomizationMenu.dMod;
+					float pageWidth = Screen.width * CustomizationMenu.dMod;
 					float distance = mouseHold.x - aMouseX;
 					
 					CustomizationMenu.TouchX -= distance;
 					// Dragging may overshoot the first card by 0.48 page and the card at index
 					// TotalPages-1 by 0.52 page. That keeps Mathf.Round in DoUpdate from choosing
 					// a page beyond those limits.
-					if(CustomizationMenu.TouchX > screenWidth * 0.48f){
-						CustomizationMenu.TouchX = screenWidth * 0.48f;
+					if(CustomizationMenu.TouchX > pageWidth * 0.48f){
+						CustomizationMenu.TouchX = pageWidth * 0.48f;
 					}
-					if(CustomizationMenu.TouchX < (CustomizationMenu.TotalPages-0.52f) * screenWidth * -1){
-						CustomizationMenu.TouchX = (CustomizationMenu.TotalPages-0.52f) * screenWidth * -1;
+					if(CustomizationMenu.TouchX < (CustomizationMenu.TotalPages-0.52f) * pageWidth * -1){
+						CustomizationMenu.TouchX = (CustomizationMenu.TotalPages-0.52f) * pageWidth * -1;
 					}
 					if(distance > 0){
 						CustomizationMenu.TouchXAccel = 1f;
