@@ -125,29 +125,29 @@ public class StoreMenu: MonoBehaviour
 		PriceContainers = new Dictionary<int, Sprite>();
 		Prices = new Dictionary<int, TextLabel>();
 		for(int i = 0; i < TotalPages; i++) {
-			Sprite a = new Sprite(mStoreAtlas);
-			SpriteCollection.PushBack(backLayer, a);
+			Sprite container = new Sprite(mStoreAtlas);
+			SpriteCollection.PushBack(backLayer, container);
 			switch(i) {
 				case 3:
-					a.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton500);
+					container.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton500);
 					break;
 				case 2:
-					a.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton100);
+					container.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton100);
 					break;
 				case 1:
-					a.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton25);
+					container.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton25);
 					break;
 				default:
-					a.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton10);
+					container.TexturePosition = new Rect(GUIAtlas.StoreAtlas_GRAPHIC_StoreButton10);
 					break;
 			}
-			Containers.Add(i, a);
+			Containers.Add(i, container);
 			
-			Sprite b = new Sprite(mAboutMaterial);
-			SpriteCollection.PushBack(backLayer, b);
-			b.TexturePosition = new Rect(GUIAtlas.AboutAtlas_GRAPHIC_PowerUpBGPanel);
-			b.Scale = 1.3f;
-			PriceContainers.Add(i, b);
+			Sprite priceContainer = new Sprite(mAboutMaterial);
+			SpriteCollection.PushBack(backLayer, priceContainer);
+			priceContainer.TexturePosition = new Rect(GUIAtlas.AboutAtlas_GRAPHIC_PowerUpBGPanel);
+			priceContainer.Scale = 1.3f;
+			PriceContainers.Add(i, priceContainer);
 			
 			TextLabel pr = new TextLabel(backLayer, mTitleAtlas, GUIAtlas.TitleAtlas_NUMBERS_BlueGradient);
 			pr.Kerning = -2f;
@@ -247,15 +247,15 @@ public class StoreMenu: MonoBehaviour
 													hH - (PriceContainers[i].TexturePosition.height - 400)*y*0.5f, 
 													PriceContainers[i].TexturePosition.width*x, 
 													PriceContainers[i].TexturePosition.height*y);
-			float temp = 1 - Mathf.Abs(offset / Screen.width) * 1.5f;
-			float temp2 = temp;
-			if(temp < 0.2f) {
-				temp = 0.2f;
+			float cardAlpha = 1 - Mathf.Abs(offset / Screen.width) * 1.5f;
+			float priceAlpha = cardAlpha;
+			if(cardAlpha < 0.2f) {
+				cardAlpha = 0.2f;
 			}
 			
-			Prices[i].SetAlpha(temp2);
-			Containers[i].Alpha = temp;
-			PriceContainers[i].Alpha = temp;
+			Prices[i].SetAlpha(priceAlpha);
+			Containers[i].Alpha = cardAlpha;
+			PriceContainers[i].Alpha = cardAlpha;
 		}
 	}
 	
@@ -603,9 +603,9 @@ public class StoreMenu: MonoBehaviour
 			startTime = Time.realtimeSinceStartup;
 		}
 		
-		float currentTime = Time.realtimeSinceStartup - startTime;
+		float timeElapsed = Time.realtimeSinceStartup - startTime;
 		
-		if(currentTime > 0.1f && !a1) {
+		if(timeElapsed > 0.1f && !a1) {
 			a1 = true;
 		}
 	}
