@@ -136,7 +136,7 @@ public class ChapterSelect : MonoBehaviour
 		
 		// Every sprite is pushed to a single new layer. That layer's index is returned so the
 		// caller can manage the whole screen as one unit.
-		foreach (ZoneData os in CritterEscape.Zones)	{		
+		foreach (ZoneData zone in CritterEscape.Zones)	{		
 			//	We have one background per zone
 			Sprite backdrop = new Sprite(mBackgroundMaterial);
 			
@@ -144,16 +144,16 @@ public class ChapterSelect : MonoBehaviour
 			
 			backdrop.TexturePosition		= new Rect(0, 0, 1024, 1024);
 			
-			ZoneBGSprites.Add(os.Index, backdrop);
+			ZoneBGSprites.Add(zone.Index, backdrop);
 			
-			foreach (ChapterData ou in os.Chapters) {
+			foreach (ChapterData chapter in zone.Chapters) {
 				// Chapter 5 gets its own sprite set (GH_*) and is never added to the per-chapter
 				// Ctnr, Logo, CBar or Star dictionaries. Every lookup in those dictionaries must
 				// skip index 5.
-				if (ou.Index == 5) { //	Handle the GH as a special case
+				if (chapter.Index == 5) { //	Handle the GH as a special case
 					// This entry is always unlocked. Instead, tapping is gated separately on the
 					// three GHP flags.
-					ChapterLocks.Add(ou.Index, false);
+					ChapterLocks.Add(chapter.Index, false);
 					
 					GH_BG		= new Sprite(mChapterAtlas);
 					
@@ -193,13 +193,13 @@ public class ChapterSelect : MonoBehaviour
 					
 					GH_I3.TexturePosition		= GUIAtlas.ChapterAtlas_GRAPHIC_CrayonDimmed;
 					
-					ChapterNameSprites.Add(ou.Index, new Sprite(mTitleAtlas));
+					ChapterNameSprites.Add(chapter.Index, new Sprite(mTitleAtlas));
 					
-					SpriteCollection.PushBack(layer, ChapterNameSprites[ou.Index]);
+					SpriteCollection.PushBack(layer, ChapterNameSprites[chapter.Index]);
 					
 					TextLabel counter = new TextLabel(layer, mTitleAtlas, GUIAtlas.TitleAtlas_NUMBERS_WhiteStroke);
 					
-					ChapterTextSprites.Add(ou.Index, counter);
+					ChapterTextSprites.Add(chapter.Index, counter);
 					
 					// Once all three collectibles are found, or every level is playable, the
 					// bright button is shown, the piece overlays are hidden, and the butterfly
@@ -216,7 +216,7 @@ public class ChapterSelect : MonoBehaviour
 						
 						counter.SetText(CritterEscape.TotalButterfliesCollected.ToString());
 						
-						ChapterNameSprites[ou.Index].TexturePosition = ou.guiTextRect;
+						ChapterNameSprites[chapter.Index].TexturePosition = chapter.guiTextRect;
 					} else {
 						GH_BG.TexturePosition		= GUIAtlas.ChapterAtlas_GRAPHIC_ChapterButtonGrassyHillDimmed;
 						
@@ -260,44 +260,44 @@ public class ChapterSelect : MonoBehaviour
 					}
 				} else {
 					//	There is a set of sprites for every chapter
-					ChapterCtnrSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+					ChapterCtnrSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 					
-					SpriteCollection.PushBack(layer, ChapterCtnrSprites[ou.Index]);
+					SpriteCollection.PushBack(layer, ChapterCtnrSprites[chapter.Index]);
 					
-					ChapterCtnrSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_ChapterIconBG;
+					ChapterCtnrSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_ChapterIconBG;
 					
 					//	The logo and status bar vary slightly
-					if (ou.Index == 2 || ou.Index == 3) {
-						ChapterLogoSprites.Add(ou.Index, new Sprite(mLiteAtlas));
+					if (chapter.Index == 2 || chapter.Index == 3) {
+						ChapterLogoSprites.Add(chapter.Index, new Sprite(mLiteAtlas));
 					} else {
-						ChapterLogoSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+						ChapterLogoSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 					}
 					
-					SpriteCollection.PushBack(layer, ChapterLogoSprites[ou.Index]);
+					SpriteCollection.PushBack(layer, ChapterLogoSprites[chapter.Index]);
 					
-					ChapterLogoSprites[ou.Index].TexturePosition = ou.guiLogoRect;
+					ChapterLogoSprites[chapter.Index].TexturePosition = chapter.guiLogoRect;
 					
-					ChapterCBarSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+					ChapterCBarSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 					
-					SpriteCollection.PushBack(layer, ChapterCBarSprites[ou.Index]);
+					SpriteCollection.PushBack(layer, ChapterCBarSprites[chapter.Index]);
 					
-					ChapterCBarSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_ChapterCompletionPanel;
+					ChapterCBarSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_ChapterCompletionPanel;
 					
-					ChapterNameSprites.Add(ou.Index, new Sprite(mTitleAtlas));
+					ChapterNameSprites.Add(chapter.Index, new Sprite(mTitleAtlas));
 					
-					SpriteCollection.PushBack(layer, ChapterNameSprites[ou.Index]);
+					SpriteCollection.PushBack(layer, ChapterNameSprites[chapter.Index]);
 					
-					ChapterNameSprites[ou.Index].TexturePosition = ou.guiTextRect;
+					ChapterNameSprites[chapter.Index].TexturePosition = chapter.guiTextRect;
 					
 					TextLabel counter = new TextLabel(layer, mTitleAtlas, GUIAtlas.TitleAtlas_NUMBERS_WhiteStroke);
 					
-					ChapterTextSprites.Add(ou.Index, counter);
+					ChapterTextSprites.Add(chapter.Index, counter);
 					
-					ChapterStarSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+					ChapterStarSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 					
-					SpriteCollection.PushBack(layer, ChapterStarSprites[ou.Index]);
+					SpriteCollection.PushBack(layer, ChapterStarSprites[chapter.Index]);
 					
-					ChapterStarSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_MediumBlueStar;
+					ChapterStarSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_MediumBlueStar;
 					
 					int achievementCount = CritterEscape.GetAchievementCount();
 					
@@ -306,13 +306,13 @@ public class ChapterSelect : MonoBehaviour
 					if (CritterEscape.AllLevelsArePlayable) {
 						theLock = false;
 					} else {
-						if (ou.Index == 2) {
+						if (chapter.Index == 2) {
 							// Chapter 2 unlocks at 36 achievements and chapter 3 at 72. Every
 							// other chapter is always unlocked.
 							if (achievementCount >= 36) {
 								theLock = false;
 							}
-						} else if (ou.Index == 3) {
+						} else if (chapter.Index == 3) {
 							if (achievementCount >= 72) {
 								theLock = false;
 							}
@@ -321,7 +321,7 @@ public class ChapterSelect : MonoBehaviour
 						}
 					}
 					
-					ChapterLocks.Add(ou.Index, theLock);
+					ChapterLocks.Add(chapter.Index, theLock);
 					
 					// Chain, lock and modal sprites exist only for locked chapters. Redraw reads
 					// them only when ChapterLocks is true, so the two must stay in step.
@@ -330,25 +330,25 @@ public class ChapterSelect : MonoBehaviour
 						
 						theModal.SetSize(new Vector2(314 * GUIAtlas.AspectMod.x, 316 * GUIAtlas.AspectMod.y));
 						
-						ChapterModals.Add(ou.Index, theModal);
+						ChapterModals.Add(chapter.Index, theModal);
 						
-						LeftChainSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+						LeftChainSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 						
-						SpriteCollection.PushBack(layer, LeftChainSprites[ou.Index]);
+						SpriteCollection.PushBack(layer, LeftChainSprites[chapter.Index]);
 						
-						LeftChainSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_LockedChapterChainLeft;
+						LeftChainSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_LockedChapterChainLeft;
 						
-						RightChainSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+						RightChainSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 						
-						SpriteCollection.PushBack(layer, RightChainSprites[ou.Index]);
+						SpriteCollection.PushBack(layer, RightChainSprites[chapter.Index]);
 						
-						RightChainSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_LockedChapterChainRight;
+						RightChainSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_LockedChapterChainRight;
 						
-						ChapterLockSprites.Add(ou.Index, new Sprite(mChapterAtlas));
+						ChapterLockSprites.Add(chapter.Index, new Sprite(mChapterAtlas));
 						
-						SpriteCollection.PushBack(layer, ChapterLockSprites[ou.Index]);
+						SpriteCollection.PushBack(layer, ChapterLockSprites[chapter.Index]);
 						
-						ChapterLockSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_LevelLockedSquareButton;
+						ChapterLockSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_LevelLockedSquareButton;
 						
 						counter.FontMaterial = mTitleAtlas;
 						counter.FontMap = GUIAtlas.TitleAtlas_NUMBERS_Grey;
@@ -356,16 +356,16 @@ public class ChapterSelect : MonoBehaviour
 						// This shows the required count for the locked chapter, (index - 1) * 36.
 						// Chapter 2 shows 36 and chapter 3 shows 72, matching the unlock
 						// thresholds above.
-						counter.SetText("   " + ((ou.Index - 1) * 36).ToString() + "S U");
+						counter.SetText("   " + ((chapter.Index - 1) * 36).ToString() + "S U");
 						
-						ChapterStarSprites[ou.Index].Alpha = 0;
-						ChapterCBarSprites[ou.Index].Alpha = 0;
-					} else if (ou.Index == 0) {
-						ChapterStarSprites[ou.Index].Alpha = 0;
-					} else if (ou.Index == 4) {
-						ChapterCtnrSprites[ou.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_ChapterButtonBonusLevels;
+						ChapterStarSprites[chapter.Index].Alpha = 0;
+						ChapterCBarSprites[chapter.Index].Alpha = 0;
+					} else if (chapter.Index == 0) {
+						ChapterStarSprites[chapter.Index].Alpha = 0;
+					} else if (chapter.Index == 4) {
+						ChapterCtnrSprites[chapter.Index].TexturePosition = GUIAtlas.ChapterAtlas_GRAPHIC_ChapterButtonBonusLevels;
 						
-						ChapterStarSprites[ou.Index].Alpha = 0;
+						ChapterStarSprites[chapter.Index].Alpha = 0;
 						
 						int bonusLevelsCompleted = 0;
 						
@@ -383,13 +383,13 @@ public class ChapterSelect : MonoBehaviour
 					} else {
 						int chapterTotal = 0;
 						
-						foreach (LevelData level in ou.Levels) {
+						foreach (LevelData level in chapter.Levels) {
 							// Level data keys are 1-based: a level with Index 0 is stored under
 							// "L1". Each level contributes its "A" value, out of a maximum of 3.
 							chapterTotal += CritterEscape.LevelData["L" + (level.Index + 1)]["A"];
 						}
 						
-						counter.SetText(chapterTotal.ToString() + "/" + (ou.Levels.Count * 3).ToString());
+						counter.SetText(chapterTotal.ToString() + "/" + (chapter.Levels.Count * 3).ToString());
 						
 						// Only regular unlocked chapters add to totalStars. The prologue (0),
 						// bonus (4) and locked chapters are left out.
@@ -405,13 +405,13 @@ public class ChapterSelect : MonoBehaviour
 		}
 		
 		//	The page indicators
-		foreach (ZoneData os in CritterEscape.Zones)	{		
-			foreach (ChapterData ou in os.Chapters) {
-				InactivePageSprites.Add(ou.Index, new Sprite(mTitleAtlas));
+		foreach (ZoneData zone in CritterEscape.Zones)	{		
+			foreach (ChapterData chapter in zone.Chapters) {
+				InactivePageSprites.Add(chapter.Index, new Sprite(mTitleAtlas));
 				
-				SpriteCollection.PushBack(layer, InactivePageSprites[ou.Index]);
+				SpriteCollection.PushBack(layer, InactivePageSprites[chapter.Index]);
 				
-				InactivePageSprites[ou.Index].TexturePosition = GUIAtlas.TitleAtlas_GRAPHIC_PageDotBlack;
+				InactivePageSprites[chapter.Index].TexturePosition = GUIAtlas.TitleAtlas_GRAPHIC_PageDotBlack;
 			}
 		}
 		
@@ -517,72 +517,72 @@ public class ChapterSelect : MonoBehaviour
 		float aspectX = GUIAtlas.AspectMod.x;
 		float aspectY = GUIAtlas.AspectMod.y;
 		
-		foreach (ZoneData os in CritterEscape.Zones)	{
-			ZoneBGSprites[os.Index].ScreenPosition 	= new Rect(0, 0, (float)screenWidth, (float)screenHeight);
+		foreach (ZoneData zone in CritterEscape.Zones)	{
+			ZoneBGSprites[zone.Index].ScreenPosition 	= new Rect(0, 0, (float)screenWidth, (float)screenHeight);
 			
-			foreach (ChapterData ou in os.Chapters) {
-				if (ou.Index == 5) {
+			foreach (ChapterData chapter in zone.Chapters) {
+				if (chapter.Index == 5) {
 					// Every chapter element is offset by TouchX plus cOS * index. The strip pans
 					// as one piece, and page i is centred when TouchX = -i * cOS.
-					GH_BG.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX - GH_BG.TexturePosition.width * aspectX/2, sY - ((GH_BG.TexturePosition.height-45) * aspectY)/2, GH_BG.TexturePosition.width * aspectX, GH_BG.TexturePosition.height * aspectY);
+					GH_BG.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX - GH_BG.TexturePosition.width * aspectX/2, sY - ((GH_BG.TexturePosition.height-45) * aspectY)/2, GH_BG.TexturePosition.width * aspectX, GH_BG.TexturePosition.height * aspectY);
 			
-					GH_P1.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX - 172 * aspectX, sY - ((GH_P1.TexturePosition.height-35) * aspectY)/2, GH_P1.TexturePosition.width * aspectX, GH_P1.TexturePosition.height * aspectY);
+					GH_P1.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX - 172 * aspectX, sY - ((GH_P1.TexturePosition.height-35) * aspectY)/2, GH_P1.TexturePosition.width * aspectX, GH_P1.TexturePosition.height * aspectY);
 			
-					GH_P2.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX - 25 * aspectX, sY - ((GH_P2.TexturePosition.height-20) * aspectY)/2, GH_P2.TexturePosition.width * aspectX, GH_P2.TexturePosition.height * aspectY);
+					GH_P2.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX - 25 * aspectX, sY - ((GH_P2.TexturePosition.height-20) * aspectY)/2, GH_P2.TexturePosition.width * aspectX, GH_P2.TexturePosition.height * aspectY);
 			
-					GH_P3.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX - 146 * aspectX, sY + (26 * aspectY), GH_P3.TexturePosition.width * aspectX, GH_P3.TexturePosition.height * aspectY);
+					GH_P3.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX - 146 * aspectX, sY + (26 * aspectY), GH_P3.TexturePosition.width * aspectX, GH_P3.TexturePosition.height * aspectY);
 			
-					GH_I1.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX - 140 * aspectX, sY - ((GH_I1.TexturePosition.height + 33) * aspectY)/2, GH_I1.TexturePosition.width * aspectX, GH_I1.TexturePosition.height * aspectY);
+					GH_I1.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX - 140 * aspectX, sY - ((GH_I1.TexturePosition.height + 33) * aspectY)/2, GH_I1.TexturePosition.width * aspectX, GH_I1.TexturePosition.height * aspectY);
 			
-					GH_I2.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX + 40 * aspectX, sY - ((GH_I2.TexturePosition.height + 33) * aspectY)/2, GH_I2.TexturePosition.width * aspectX, GH_I2.TexturePosition.height * aspectY);
+					GH_I2.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX + 40 * aspectX, sY - ((GH_I2.TexturePosition.height + 33) * aspectY)/2, GH_I2.TexturePosition.width * aspectX, GH_I2.TexturePosition.height * aspectY);
 			
-					GH_I3.ScreenPosition	= new Rect(TouchX + (cOS * ou.Index) + sX - 40 * aspectX, sY + (48 * aspectY), GH_I3.TexturePosition.width * aspectX, GH_I3.TexturePosition.height * aspectY);
+					GH_I3.ScreenPosition	= new Rect(TouchX + (cOS * chapter.Index) + sX - 40 * aspectX, sY + (48 * aspectY), GH_I3.TexturePosition.width * aspectX, GH_I3.TexturePosition.height * aspectY);
 					
-					ChapterNameSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - ou.guiTextRect.width * 0.5f * aspectX, sY - ((235) * aspectY)/2, ou.guiTextRect.width * aspectX, ou.guiTextRect.height * aspectY);
+					ChapterNameSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - chapter.guiTextRect.width * 0.5f * aspectX, sY - ((235) * aspectY)/2, chapter.guiTextRect.width * aspectX, chapter.guiTextRect.height * aspectY);
 				
-					ChapterTextSprites[ou.Index].SetPosition(new Rect(TouchX + (cOS * ou.Index) + sX - ChapterTextSprites[ou.Index].TotalWidth * aspectX, sY - ((ChapterTextSprites[ou.Index].TotalHeight - 255) * aspectY)/2, 0, 0));				
+					ChapterTextSprites[chapter.Index].SetPosition(new Rect(TouchX + (cOS * chapter.Index) + sX - ChapterTextSprites[chapter.Index].TotalWidth * aspectX, sY - ((ChapterTextSprites[chapter.Index].TotalHeight - 255) * aspectY)/2, 0, 0));				
 				} else {
-					ChapterCtnrSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - (ChapterCtnrSprites[ou.Index].TexturePosition.width * aspectX)/2, sY - ((ChapterCtnrSprites[ou.Index].TexturePosition.height-45) * aspectY)/2, 345 * aspectX, 345 * aspectY);
+					ChapterCtnrSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - (ChapterCtnrSprites[chapter.Index].TexturePosition.width * aspectX)/2, sY - ((ChapterCtnrSprites[chapter.Index].TexturePosition.height-45) * aspectY)/2, 345 * aspectX, 345 * aspectY);
 					
 					// Only chapters 1 to 3 have a completion bar and a centred counter. Chapters 0
 					// and 4 use the alternate layout in the else branch.
-					if (ou.Index != 0 && ou.Index < 4) {
-						ChapterCBarSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - (ChapterCBarSprites[ou.Index].TexturePosition.width * 0.5f) * aspectX, sY - ((ChapterCBarSprites[ou.Index].TexturePosition.height-270) * aspectY)/2, ChapterCBarSprites[ou.Index].TexturePosition.width * aspectX, ChapterCBarSprites[ou.Index].TexturePosition.height * aspectY);
+					if (chapter.Index != 0 && chapter.Index < 4) {
+						ChapterCBarSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - (ChapterCBarSprites[chapter.Index].TexturePosition.width * 0.5f) * aspectX, sY - ((ChapterCBarSprites[chapter.Index].TexturePosition.height-270) * aspectY)/2, ChapterCBarSprites[chapter.Index].TexturePosition.width * aspectX, ChapterCBarSprites[chapter.Index].TexturePosition.height * aspectY);
 					
-						if (ou.Index == 2) {
-							ChapterLogoSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - ou.guiLogoRect.width * 0.5f * aspectX, sY - (ou.guiLogoRect.height-65) * aspectY/2, ou.guiLogoRect.width * aspectX, ou.guiLogoRect.height * aspectY);
+						if (chapter.Index == 2) {
+							ChapterLogoSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - chapter.guiLogoRect.width * 0.5f * aspectX, sY - (chapter.guiLogoRect.height-65) * aspectY/2, chapter.guiLogoRect.width * aspectX, chapter.guiLogoRect.height * aspectY);
 						} else {
-							ChapterLogoSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - ou.guiLogoRect.width * 0.5f * aspectX, sY - (ou.guiLogoRect.height-45) * aspectY/2, ou.guiLogoRect.width * aspectX, ou.guiLogoRect.height * aspectY);
+							ChapterLogoSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - chapter.guiLogoRect.width * 0.5f * aspectX, sY - (chapter.guiLogoRect.height-45) * aspectY/2, chapter.guiLogoRect.width * aspectX, chapter.guiLogoRect.height * aspectY);
 						}
 					
-						ChapterTextSprites[ou.Index].SetPosition(new Rect(TouchX + (cOS * ou.Index) + sX - (ChapterTextSprites[ou.Index].TotalWidth * 0.5f + 20) * aspectX, sY - ((ChapterTextSprites[ou.Index].TotalHeight - 270) * aspectY)/2, 0, 0));
+						ChapterTextSprites[chapter.Index].SetPosition(new Rect(TouchX + (cOS * chapter.Index) + sX - (ChapterTextSprites[chapter.Index].TotalWidth * 0.5f + 20) * aspectX, sY - ((ChapterTextSprites[chapter.Index].TotalHeight - 270) * aspectY)/2, 0, 0));
 					} else {
 						// Chapter 4 gets no logo placement here. Its container texture is replaced
 						// with the bonus-level button in Setup.
-						if (ou.Index < 4)
-							ChapterLogoSprites[ou.Index].ScreenPosition = new Rect(TouchX + (cOS * ou.Index) + sX - (ou.guiLogoRect.width * 0.5f - 4) * aspectX, sY - (ou.guiLogoRect.height - 110) * aspectY/2, ou.guiLogoRect.width * aspectX, ou.guiLogoRect.height * aspectY);
+						if (chapter.Index < 4)
+							ChapterLogoSprites[chapter.Index].ScreenPosition = new Rect(TouchX + (cOS * chapter.Index) + sX - (chapter.guiLogoRect.width * 0.5f - 4) * aspectX, sY - (chapter.guiLogoRect.height - 110) * aspectY/2, chapter.guiLogoRect.width * aspectX, chapter.guiLogoRect.height * aspectY);
 
-						ChapterTextSprites[ou.Index].SetPosition(new Rect(TouchX + (cOS * ou.Index) + sX - (70) * aspectX, sY - ((ChapterTextSprites[ou.Index].TotalHeight - 265) * aspectY)/2, 0, 0));
+						ChapterTextSprites[chapter.Index].SetPosition(new Rect(TouchX + (cOS * chapter.Index) + sX - (70) * aspectX, sY - ((ChapterTextSprites[chapter.Index].TotalHeight - 265) * aspectY)/2, 0, 0));
 					}
 					
-					ChapterNameSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - ou.guiTextRect.width * 0.5f * aspectX, sY - ((235) * aspectY)/2, ou.guiTextRect.width * aspectX, ou.guiTextRect.height * aspectY);
+					ChapterNameSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - chapter.guiTextRect.width * 0.5f * aspectX, sY - ((235) * aspectY)/2, chapter.guiTextRect.width * aspectX, chapter.guiTextRect.height * aspectY);
 					
-					ChapterStarSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX + (60) * aspectX, sY - ((ChapterStarSprites[ou.Index].TexturePosition.height - 270) * aspectY)/2, 45 * aspectX, 42 * aspectY);
+					ChapterStarSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX + (60) * aspectX, sY - ((ChapterStarSprites[chapter.Index].TexturePosition.height - 270) * aspectY)/2, 45 * aspectX, 42 * aspectY);
 					
-					if (ChapterLocks[ou.Index]) {
-						ChapterModals[ou.Index].SetPosition(new Vector2(TouchX + (cOS * ou.Index) + sX, sY + 21 * aspectY));
+					if (ChapterLocks[chapter.Index]) {
+						ChapterModals[chapter.Index].SetPosition(new Vector2(TouchX + (cOS * chapter.Index) + sX, sY + 21 * aspectY));
 					
-						LeftChainSprites[ou.Index].ScreenPosition 		= new Rect(TouchX + (cOS * ou.Index) + sX - (180) * aspectX, sY, LeftChainSprites[ou.Index].TexturePosition.width * aspectX, LeftChainSprites[ou.Index].TexturePosition.height * aspectY);
+						LeftChainSprites[chapter.Index].ScreenPosition 		= new Rect(TouchX + (cOS * chapter.Index) + sX - (180) * aspectX, sY, LeftChainSprites[chapter.Index].TexturePosition.width * aspectX, LeftChainSprites[chapter.Index].TexturePosition.height * aspectY);
 						
-						RightChainSprites[ou.Index].ScreenPosition 		= new Rect(TouchX + (cOS * ou.Index) + sX + 35 * aspectX, sY, RightChainSprites[ou.Index].TexturePosition.width * aspectX, RightChainSprites[ou.Index].TexturePosition.height * aspectY);
+						RightChainSprites[chapter.Index].ScreenPosition 		= new Rect(TouchX + (cOS * chapter.Index) + sX + 35 * aspectX, sY, RightChainSprites[chapter.Index].TexturePosition.width * aspectX, RightChainSprites[chapter.Index].TexturePosition.height * aspectY);
 						
-						ChapterLockSprites[ou.Index].ScreenPosition 	= new Rect(TouchX + (cOS * ou.Index) + sX - ChapterLockSprites[ou.Index].TexturePosition.width * 0.5f * aspectX, sY - ((ChapterLockSprites[ou.Index].TexturePosition.height * 0.5f-20) * aspectY), ChapterLockSprites[ou.Index].TexturePosition.width * aspectX, ChapterLockSprites[ou.Index].TexturePosition.height * aspectY);
+						ChapterLockSprites[chapter.Index].ScreenPosition 	= new Rect(TouchX + (cOS * chapter.Index) + sX - ChapterLockSprites[chapter.Index].TexturePosition.width * 0.5f * aspectX, sY - ((ChapterLockSprites[chapter.Index].TexturePosition.height * 0.5f-20) * aspectY), ChapterLockSprites[chapter.Index].TexturePosition.width * aspectX, ChapterLockSprites[chapter.Index].TexturePosition.height * aspectY);
 					}
 				}
 				
 				// Page dots are spaced 40 px apart, scaled, and centred on the screen middle. With
 				// lastChapter = 5, dot 0 sits at 2.5 * 40 px to one side of centre.
-				InactivePageSprites[ou.Index].ScreenPosition 	= new Rect(sX-(ou.Index-lastChapter*0.5f)*40*aspectX - 12*aspectX, sY + 240 * GUIAtlas.AspectY, 24*aspectX, 24*aspectY);
+				InactivePageSprites[chapter.Index].ScreenPosition 	= new Rect(sX-(chapter.Index-lastChapter*0.5f)*40*aspectX - 12*aspectX, sY + 240 * GUIAtlas.AspectY, 24*aspectX, 24*aspectY);
 			}
 		}
 		
@@ -682,7 +682,7 @@ public class ChapterSelect : MonoBehaviour
 		}
 		
 		// activePage is the nearest page index to the strip offset. Tap handling compares it with
-		// ou.Index, so chapter indices must equal page order.
+		// chapter.Index, so chapter indices must equal page order.
 		activePage = Mathf.Round(Mathf.Abs(TouchX)/cOS);
 		
 		// This divides by the full Screen.width, not cOS, so activeChapter can lag activePage.
@@ -692,13 +692,13 @@ public class ChapterSelect : MonoBehaviour
 		int cCount = 0;
 		int zoneIndex = 0;
 		
-		foreach (ZoneData os in CritterEscape.Zones)	{
-			cCount += os.Chapters.Count;
+		foreach (ZoneData zone in CritterEscape.Zones)	{
+			cCount += zone.Chapters.Count;
 			
 			// The zone is the first one whose running chapter count exceeds activeChapter. If no
 			// zone qualifies, activeZone stays 0.
 			if (cCount > activeChapter) {
-				zoneIndex = os.Index;
+				zoneIndex = zone.Index;
 				break;
 			}
 		}
@@ -748,28 +748,28 @@ public class ChapterSelect : MonoBehaviour
 				// pointer moved at most 5 px horizontally since the previous frame.
 				if (HoldCounter < 1) {
 					if (x - 5 <= mouseHold.x && x + 5 >= mouseHold.x) {
-						foreach (ZoneData os in CritterEscape.Zones)	{
-							foreach (ChapterData ou in os.Chapters) {
+						foreach (ZoneData zone in CritterEscape.Zones)	{
+							foreach (ChapterData chapter in zone.Chapters) {
 								// A chapter opens only if it is unlocked, is the page currently
 								// centered, and both the press and the release landed inside its
 								// sprite rectangle.
-								if (!ChapterLocks[ou.Index] && ou.Index == activePage) {
-									if (ou.Index == 5) {
+								if (!ChapterLocks[chapter.Index] && chapter.Index == activePage) {
+									if (chapter.Index == 5) {
 										if (GH_BG.ScreenPosition.Contains(mouseDown) == true) {
 											if (GH_BG.ScreenPosition.Contains(mouseUp) == true) {
 												if (CritterEscape.AllLevelsArePlayable || (CritterEscape.GHP1 && CritterEscape.GHP2 && CritterEscape.GHP3)) {
-													cIndex = ou.Index;
-													zIndex = os.Index;
+													cIndex = chapter.Index;
+													zIndex = zone.Index;
 													
 													StartCoroutine("GotoLevelSelect");
 												}
 											}
 										}
 									} else {
-										if (ChapterCtnrSprites[ou.Index].ScreenPosition.Contains(mouseDown) == true) {
-											if (ChapterCtnrSprites[ou.Index].ScreenPosition.Contains(mouseUp) == true) {
-												cIndex = ou.Index;
-												zIndex = os.Index;
+										if (ChapterCtnrSprites[chapter.Index].ScreenPosition.Contains(mouseDown) == true) {
+											if (ChapterCtnrSprites[chapter.Index].ScreenPosition.Contains(mouseUp) == true) {
+												cIndex = chapter.Index;
+												zIndex = zone.Index;
 												
 												StartCoroutine("GotoLevelSelect");
 											}
