@@ -37,9 +37,9 @@ public class CustomizationMenu : MonoBehaviour
 	public static Sprite PurchaseDialogue;
 	public static TextLabel CurrencyCounter;
 	
-	protected bool a1 = false;
-	protected bool a2 = false;
-	protected bool a3 = false;
+	protected bool introStep1Done = false;
+	protected bool introStep2Done = false;
+	protected bool introStep3Done = false;
 	protected bool showingHelp = false;
 	protected float startTime = 0;
 	
@@ -954,8 +954,8 @@ public class CustomizationMenu : MonoBehaviour
 
 		float timeElapsed = Time.realtimeSinceStartup - startTime;
 
-		if (timeElapsed > 0.1f && a1 == false) {
-			a1 = true;
+		if (timeElapsed > 0.1f && introStep1Done == false) {
+			introStep1Done = true;
 		}
 	}
 	

@@ -26,9 +26,9 @@ public class StoreMenu: MonoBehaviour
 	public static Dictionary<int, Sprite> Containers, PriceContainers;
 	public static StoreMenu StoreMenuInstance;
 	
-	protected bool a1 = false,
-				   a2 = false,
-			 	   a3 = false;
+	protected bool introStep1Done = false,
+				   introStep2Done = false,
+			 	   introStep3Done = false;
 	
 	public static float activePage = 0;
 
@@ -605,8 +605,8 @@ public class StoreMenu: MonoBehaviour
 		
 		float timeElapsed = Time.realtimeSinceStartup - startTime;
 		
-		if(timeElapsed > 0.1f && !a1) {
-			a1 = true;
+		if(timeElapsed > 0.1f && !introStep1Done) {
+			introStep1Done = true;
 		}
 	}
 	
