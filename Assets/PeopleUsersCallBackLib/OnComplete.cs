@@ -44,7 +44,7 @@ namespace PeopleUsersCallBackLib
 
             List<IxdalorUser> users = new List<IxdalorUser>();
             int i, j;
-            string tmptext = "},{";
+            string separator = "},{";
 
             IxdalorUser tmpuser;
             string tmpuserstr;
@@ -56,7 +56,7 @@ namespace PeopleUsersCallBackLib
                 // Splits on "},{" and puts back the braces the separator consumed. For
                 // {"a":1},{"b":2} the first piece is {"a":1} (0..7) and the tail from index 9 is
                 // {"b":2}.
-                for (i = 0; (j = str.IndexOf(tmptext, i)) != -1; i = j + tmptext.Length)
+                for (i = 0; (j = str.IndexOf(separator, i)) != -1; i = j + separator.Length)
                 {
 
                     if (i == 0)
